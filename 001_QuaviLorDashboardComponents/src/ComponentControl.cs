@@ -14,7 +14,7 @@ namespace QuaviLor.Dashboard.Components
     /// <summary>
     /// Summary description for ComponentControl.
     /// </summary>
-    public class ComponentControl : System.Windows.Forms.UserControl, IComponentInterface
+    public class ComponentControl : System.Windows.Forms.UserControl, IComponentInterface_1_1_518_942
     {
 		/// <summary>
 		/// Themed sidebar panel. The host assigns the bitmaps, text colour and font through the
@@ -496,22 +496,22 @@ namespace QuaviLor.Dashboard.Components
         /// These explicit members forward to UserControl, so the host can drive the panel purely
         /// through IComponentInterface.
         /// </summary>
-        void IComponentInterface.Show()
+        void IComponentInterface_1_1_518_942.Show()
         {
             base.Show();  // base is System.Windows.Forms.UserControl for this class
         }
 
-        void IComponentInterface.Hide()
+        void IComponentInterface_1_1_518_942.Hide()
         {
             base.Hide();  // base is System.Windows.Forms.UserControl for this class
         }
 
-        void IComponentInterface.Invalidate()
+        void IComponentInterface_1_1_518_942.Invalidate()
         {
             base.Invalidate();  // base is System.Windows.Forms.UserControl for this class
         }
 
-        Control IComponentInterface.Parent
+        Control IComponentInterface_1_1_518_942.Parent
         {
             get 
             { 
@@ -523,7 +523,7 @@ namespace QuaviLor.Dashboard.Components
             }
         }
 
-        int IComponentInterface.Top
+        int IComponentInterface_1_1_518_942.Top
         {
             get 
             { 
@@ -535,7 +535,7 @@ namespace QuaviLor.Dashboard.Components
             }
         }
 
-        int IComponentInterface.Left
+        int IComponentInterface_1_1_518_942.Left
         {
             get 
             { 
@@ -547,7 +547,7 @@ namespace QuaviLor.Dashboard.Components
             }
         }
 
-        int IComponentInterface.Height
+        int IComponentInterface_1_1_518_942.Height
         {
             get 
             { 
@@ -559,7 +559,7 @@ namespace QuaviLor.Dashboard.Components
             }
         }
 
-        int IComponentInterface.Width
+        int IComponentInterface_1_1_518_942.Width
         {
             get 
             { 
@@ -571,7 +571,7 @@ namespace QuaviLor.Dashboard.Components
             }
         }
 
-        bool IComponentInterface.Visible
+        bool IComponentInterface_1_1_518_942.Visible
         {
             get 
             { 

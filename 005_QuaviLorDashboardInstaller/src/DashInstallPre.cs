@@ -3,8 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
-using QuaviLor.Forms;
-using QuaviLor.Utilities;
 
 namespace QuaviLor.Dashboard.Installer
 

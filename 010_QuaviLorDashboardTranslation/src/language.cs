@@ -340,6 +340,27 @@ namespace QuaviLor.Dashboard.Translation
 
         [System.Xml.Serialization.XmlElementAttribute("InitializationErrors")]
         public InitializationErrorsClass InitializationErrors;
+
+        [System.Xml.Serialization.XmlElementAttribute("QuickLaunch")]
+        public ProgramQuickLaunch QuickLaunch;
+	}
+
+	public class ProgramQuickLaunch 
+	{
+        [System.Xml.Serialization.XmlElementAttribute("Menus")]
+        public ProgramQuickLaunchMenus Menus;
+	}
+
+	public class ProgramQuickLaunchMenus 
+	{
+        [System.Xml.Serialization.XmlElementAttribute("DeleteShortcut")]
+        public string DeleteShortcut;
+
+        [System.Xml.Serialization.XmlElementAttribute("ChangeIcon")]
+        public string ChangeIcon;
+
+        [System.Xml.Serialization.XmlElementAttribute("EditShortcut")]
+        public string EditShortcut;
 	}
 
 	public class ProgramGeneral 
