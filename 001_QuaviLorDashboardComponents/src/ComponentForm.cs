@@ -52,7 +52,7 @@ namespace QuaviLor.Dashboard.Components
             {
                 ThemeClass thisTheme = new ThemeClass(strCurrentTheme, ref nVersion);
                 bmpGradient          = thisTheme.V2MainBackground;
-                bmpClose             = new Bitmap(Application.StartupPath + "\\Images\\window_close.bmp");
+                bmpClose             = new Bitmap((Application.StartupPath + "\\Images\\window_close.bmp").Replace('\\', System.IO.Path.DirectorySeparatorChar));
                 ComponentTextColor   = thisTheme.V2FontColor;
             }
             catch (Exception)

@@ -219,20 +219,20 @@ namespace QuaviLor.Dashboard.Themer
 		/// </summary>
 		private void ReturnThemeV2(string strTheme, ref ThemePrefs_V2 theTheme)
 		{
-			this.bmpMainBackground = new Bitmap(Application.StartupPath + "\\Themes\\" +
-				strTheme + "\\" + theTheme.strBackground);
-			this.bmpComponentBackground = new Bitmap(Application.StartupPath + "\\Themes\\" +
-				strTheme + "\\" + theTheme.strComBg);
-			this.bmpComponentTitleBar = new Bitmap(Application.StartupPath + "\\Themes\\" +
-				strTheme + "\\" + theTheme.strComTitle);
-			this.bmpButtons = new Bitmap(Application.StartupPath + "\\Themes\\" +
-				strTheme + "\\" + theTheme.strButtons);
-			this.bmpSystemButtons = new Bitmap(Application.StartupPath + 
-				"\\Themes\\" + strTheme + "\\" + theTheme.strSysButtons);
+			this.bmpMainBackground = new Bitmap((Application.StartupPath + "\\Themes\\" +
+				strTheme + "\\" + theTheme.strBackground).Replace('\\', Path.DirectorySeparatorChar));
+			this.bmpComponentBackground = new Bitmap((Application.StartupPath + "\\Themes\\" +
+				strTheme + "\\" + theTheme.strComBg).Replace('\\', Path.DirectorySeparatorChar));
+			this.bmpComponentTitleBar = new Bitmap((Application.StartupPath + "\\Themes\\" +
+				strTheme + "\\" + theTheme.strComTitle).Replace('\\', Path.DirectorySeparatorChar));
+			this.bmpButtons = new Bitmap((Application.StartupPath + "\\Themes\\" +
+				strTheme + "\\" + theTheme.strButtons).Replace('\\', Path.DirectorySeparatorChar));
+			this.bmpSystemButtons = new Bitmap((Application.StartupPath + 
+				"\\Themes\\" + strTheme + "\\" + theTheme.strSysButtons).Replace('\\', Path.DirectorySeparatorChar));
 			// BackgroundImage must name an existing file. An absent element gives a folder path,
 			// which Bitmap rejects with ArgumentException.
-			this.bmpBackgroundImage = new Bitmap(Application.StartupPath +
-				"\\Themes\\" + strTheme + "\\" + theTheme.strBackgroundImage);
+			this.bmpBackgroundImage = new Bitmap((Application.StartupPath +
+				"\\Themes\\" + strTheme + "\\" + theTheme.strBackgroundImage).Replace('\\', Path.DirectorySeparatorChar));
 
 			strFontName = theTheme.tfFont.strFontName;
 			dFontSize = theTheme.tfFont.dSize;
