@@ -94,6 +94,7 @@ namespace QuaviLor.Dashboard
             strLine = reader.ReadLine();
             while(strLine != null)
             {
+				strLine = strLine.Replace("&amp;", "&");
 				strLine = strLine.Replace("&", "AMPERSAND");
                 writer.WriteLine(strLine);
                 strLine = reader.ReadLine();
