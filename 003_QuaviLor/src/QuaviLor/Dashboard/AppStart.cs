@@ -108,7 +108,7 @@ namespace QuaviLor.Dashboard
                         // WM_USER plus 3.
                         SendMessage(PrefClsObject.nHandle, 1027, 0, 0);
                         // The starter is looked for in the same folder as this program.
-                        Process.Start(Application.StartupPath + @"\dbstart.exe", "/delayload");
+                        Process.Start((Application.StartupPath + @"\dbstart.exe").Replace('\\', System.IO.Path.DirectorySeparatorChar), "/delayload");
                     }
                 }
             }

@@ -352,7 +352,7 @@ namespace QuaviLor.Dashboard
 			pcPrefs.pnPrefs.strCurrentTheme = ((STMenuItem)(sender)).Tag.ToString();
 			PrefsSerializer.Serialize(ref pcPrefs);
 			Application.Exit();
-			Process.Start(Application.StartupPath+"\\dashboard.exe");
+			Process.Start((Application.StartupPath+"\\dashboard.exe").Replace('\\', Path.DirectorySeparatorChar));
 		}
 
 		private void ShowAllThemesClick(object sender, System.EventArgs e)
@@ -507,7 +507,7 @@ namespace QuaviLor.Dashboard
 					alErrorList.Add(cce);
 					continue;
 				}
-				// Indexes into ifFeature use nCountComp, except for the height, which uses j.
+				// Indexes into ifFeature use nCountComp, except for the title and height, which use j.
 				// These stay equal only while no earlier feature has failed.
 				cci.CastedObject = tpObject[nCountComp];
 				cci.Tag = nCountComp;
@@ -517,7 +517,7 @@ namespace QuaviLor.Dashboard
 				cci.Closed = pcPrefs.igGroup.ifFeature[nCountComp].bClosed;
 				cci.Left = 0;
 				cci.Width = 156;
-				cci.ComponentTitle = pcPrefs.igGroup.ifFeature[nCountComp].strTitle;
+				cci.ComponentTitle = pcPrefs.igGroup.ifFeature[j].strTitle;
 				cci.CreateComponentMenu();
 				cci.ComponentFont = new Font("Verdana", (float)7.5, FontStyle.Bold);
 				cci.ComponentTextColor = thisTheme.V2FontColor;
@@ -1105,7 +1105,7 @@ namespace QuaviLor.Dashboard
 		{
 			// The starter is launched before closing, with /delayload, so that the new instance is
 			// started by a separate process.
-			Process.Start(Application.StartupPath+"\\dbstart.exe","/delayload");
+			Process.Start((Application.StartupPath+"\\dbstart.exe").Replace('\\', Path.DirectorySeparatorChar),"/delayload");
 			MainForm_Closing(null, null);
 			Close();
 		}
@@ -1909,7 +1909,7 @@ namespace QuaviLor.Dashboard
 
 		private void menuItem2_Click(object sender, System.EventArgs e)
 		{
-			System.Diagnostics.Process.Start(Application.StartupPath+"\\dashboard.exe","/restart");
+			System.Diagnostics.Process.Start((Application.StartupPath+"\\dashboard.exe").Replace('\\', Path.DirectorySeparatorChar),"/restart");
 		}
 		#endregion
 	}
