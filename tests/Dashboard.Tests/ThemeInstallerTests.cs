@@ -93,6 +93,17 @@ public class ThemeInstallerTests : IDisposable
 		return shown;
 	}
 
+	// Stands in for the running bar: records the messages its window receives.
+	class Bar : Form
+	{
+		public List<int> Messages = new List<int>();
+		protected override void WndProc(ref Message m)
+		{
+			if (m.Msg >= 1024 && m.Msg < 1100) Messages.Add(m.Msg);
+			base.WndProc(ref m);
+		}
+	}
+
 	static List<string> Install(string path)
 	{
 		return Drive(() => new InstallForm(path).ShowDialog(), DialogResult.OK);
@@ -102,6 +113,9 @@ public class ThemeInstallerTests : IDisposable
 	public void ChangeThemeSwitchesUninstallsAndNeedsASelection()
 	{
 		CopyTheme(Themes + "Blue", "Blue");
+		Bar bar = new Bar();
+		bar.Show();
+		WritePrefs(bar.Handle.ToInt32());
 		string publisher = null;
 		Action<Form> select = f => {
 			Field<ListBox>(f, "listBox1").SelectedItem = "Blue";
@@ -114,6 +128,9 @@ public class ThemeInstallerTests : IDisposable
 		PrefsSerializer.Deserialize(ref p);
 		Assert.Equal("Blue", p.pnPrefs.strCurrentTheme);
 		Assert.False(string.IsNullOrEmpty(publisher));
+		Application.DoEvents();
+		Assert.Equal(new[] { 1029, 1030 }, bar.Messages);
+		bar.Close();
 
 		shown = Drive(() => new ThemeWindow().ShowDialog(), DialogResult.Yes, select, f => Click(f, "button2_Click"));
 		Assert.Equal(new[] { Msg.UninstallThemeConfirm }, shown);
