@@ -19,7 +19,7 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
 		private QuaviLor.Dashboard.Translation.LanguageClass currentLanguage;
 
-		System.Drawing.Bitmap bmpDefaultFolder = new System.Drawing.Bitmap(Application.StartupPath + @"\Images\defaultfolder.gif");
+		System.Drawing.Bitmap bmpDefaultFolder = new System.Drawing.Bitmap((Application.StartupPath + @"\Images\defaultfolder.gif").Replace('\\', System.IO.Path.DirectorySeparatorChar));
 		
 		private QuickLaunchPrefs pcPrefs		= new QuickLaunchPrefs();
 

@@ -1,0 +1,22 @@
+using System;
+using System.Drawing;
+
+namespace QuaviLor.Classes
+{
+	/// <summary>
+	/// Icons of files as the shell shows them.
+	/// </summary>
+	public class Shell32
+	{
+		/// <summary>
+		/// The icon the shell shows for the file; a file that is not there gets the default
+		/// application icon, as the shell shows for a shortcut whose target is gone.
+		/// </summary>
+		public static Icon ExtractIcon(string strPath)
+		{
+			if( !System.IO.File.Exists(strPath) )
+				return SystemIcons.Application;
+			return Icon.ExtractAssociatedIcon(strPath);
+		}
+	}
+}
