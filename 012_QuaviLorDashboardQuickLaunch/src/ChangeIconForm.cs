@@ -21,6 +21,7 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
 		private string strPath = "";
 		private DialogResult dlgResult = DialogResult.Cancel;
+		private QuaviLor.Dashboard.Translation.LanguageClass currentLanguage;
 
 		public string ShortcutIcon
 		{
@@ -49,10 +50,10 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
 			PrefsClass	tempPrefs = new PrefsClass();
 			PrefsSerializer.Deserialize(ref tempPrefs);
-			QuaviLor.Dashboard.Translation.LanguageClass currentLanguage = new QuaviLor.Dashboard.Translation.LanguageClass(tempPrefs.pnPrefs.Language);
+			currentLanguage = new QuaviLor.Dashboard.Translation.LanguageClass(tempPrefs.pnPrefs.Language);
 			this.Text		= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchChangeIcon.Title;
-			lblName.Text	= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchChangeIcon.Label1;
-			lblIcon.Text	= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchChangeIcon.Label2;
+			lblIcon.Text	= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchChangeIcon.Label1;
+			lblName.Text	= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchChangeIcon.Label2;
 		}
 
 		protected override void Dispose( bool disposing )
@@ -168,8 +169,17 @@ namespace QuaviLor.Dashboard.QuickLaunch
 				txtIcon.Text = dlgNewIcon.FileName;
 		}
 
+		/// <summary>
+		/// An empty icon entry is not taken.
+		/// </summary>
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
+			if( txtIcon.Text == "" )
+			{
+				MessageBox.Show(currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.BlankIconEntry,
+					currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.Global, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				return;
+			}
 			dlgResult = DialogResult.OK;
 			this.Close();
 		}

@@ -53,8 +53,8 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
 			this.Title			= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchPrefs.Title;
 			lblSection1.Text	= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchPrefs.Section1;
-			rbFullButtons.Text	= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchPrefs.Radio1;
-			rbIcons.Text		= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchPrefs.Radio2;
+			rbFullButtons.Text	= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchPrefs.Radio4;
+			rbIcons.Text		= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchPrefs.Radio3;
 			lblSection2.Text	= currentLanguage.CurrentLanguage.ProgramItems.Components.QuicklaunchPrefs.Section2;
 
 			rbFullButtons.Checked	= pcPrefs.FullButtons;
@@ -88,62 +88,62 @@ namespace QuaviLor.Dashboard.QuickLaunch
 			// 
 			// rbFullButtons
 			// 
-			this.rbFullButtons.Location = new System.Drawing.Point(18, 60);
+			this.rbFullButtons.Location = new System.Drawing.Point(18, 220);
 			this.rbFullButtons.Name = "rbFullButtons";
 			this.rbFullButtons.Size = new System.Drawing.Size(276, 18);
-			this.rbFullButtons.TabIndex = 1;
+			this.rbFullButtons.TabIndex = 6;
 			this.rbFullButtons.CheckedChanged += new System.EventHandler(this.rbFullButtons_CheckedChanged);
 			// 
 			// rbIcons
 			// 
-			this.rbIcons.Location = new System.Drawing.Point(18, 80);
+			this.rbIcons.Location = new System.Drawing.Point(18, 240);
 			this.rbIcons.Name = "rbIcons";
 			this.rbIcons.Size = new System.Drawing.Size(276, 18);
-			this.rbIcons.TabIndex = 2;
+			this.rbIcons.TabIndex = 7;
 			// 
 			// lblSection2
 			// 
 			this.lblSection2.BackColor = System.Drawing.Color.Transparent;
 			this.lblSection2.Font = new System.Drawing.Font("Verdana", 7.5F, System.Drawing.FontStyle.Bold);
-			this.lblSection2.Location = new System.Drawing.Point(10, 106);
+			this.lblSection2.Location = new System.Drawing.Point(10, 202);
 			this.lblSection2.Name = "lblSection2";
 			this.lblSection2.Size = new System.Drawing.Size(284, 16);
-			this.lblSection2.TabIndex = 3;
+			this.lblSection2.TabIndex = 5;
 			// 
 			// lstShortcuts
 			// 
-			this.lstShortcuts.Location = new System.Drawing.Point(18, 124);
+			this.lstShortcuts.Location = new System.Drawing.Point(18, 60);
 			this.lstShortcuts.Name = "lstShortcuts";
 			this.lstShortcuts.Size = new System.Drawing.Size(190, 134);
-			this.lstShortcuts.TabIndex = 4;
+			this.lstShortcuts.TabIndex = 1;
 			// 
 			// btnUp
 			// 
 			this.btnUp.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-			this.btnUp.Location = new System.Drawing.Point(216, 124);
+			this.btnUp.Location = new System.Drawing.Point(216, 60);
 			this.btnUp.Name = "btnUp";
 			this.btnUp.Size = new System.Drawing.Size(78, 22);
-			this.btnUp.TabIndex = 5;
+			this.btnUp.TabIndex = 2;
 			this.btnUp.Text = "Move Up";
 			this.btnUp.Click += new System.EventHandler(this.btnUp_Click);
 			// 
 			// btnDown
 			// 
 			this.btnDown.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-			this.btnDown.Location = new System.Drawing.Point(216, 150);
+			this.btnDown.Location = new System.Drawing.Point(216, 86);
 			this.btnDown.Name = "btnDown";
 			this.btnDown.Size = new System.Drawing.Size(78, 22);
-			this.btnDown.TabIndex = 6;
+			this.btnDown.TabIndex = 3;
 			this.btnDown.Text = "Move Down";
 			this.btnDown.Click += new System.EventHandler(this.btnDown_Click);
 			// 
 			// btnRemove
 			// 
 			this.btnRemove.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-			this.btnRemove.Location = new System.Drawing.Point(216, 176);
+			this.btnRemove.Location = new System.Drawing.Point(216, 112);
 			this.btnRemove.Name = "btnRemove";
 			this.btnRemove.Size = new System.Drawing.Size(78, 22);
-			this.btnRemove.TabIndex = 7;
+			this.btnRemove.TabIndex = 4;
 			this.btnRemove.Text = "Remove";
 			this.btnRemove.Click += new System.EventHandler(this.btnRemove_Click);
 			// 
@@ -218,8 +218,6 @@ namespace QuaviLor.Dashboard.QuickLaunch
 			if( nSelected < 0 )
 				return;
 
-			if( pcPrefs.Exceptions == null )
-				pcPrefs.InitializeExceptions();
 			pcPrefs.Exceptions.AddException(pcPrefs.Shortcut[nSelected].Name);
 			pcPrefs.RemoveShortcut(nSelected);
 			FillShortcuts();
