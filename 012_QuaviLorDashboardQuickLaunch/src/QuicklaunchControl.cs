@@ -124,6 +124,8 @@ namespace QuaviLor.Dashboard.QuickLaunch
 			// we deserialize the prefs here so they are correct after checking if there is a folder
 			//   like we said we would above
 			QuickLaunchPrefsSerializer.Deserialize(ref pcPrefs);
+			if( pcPrefs.Exceptions == null )
+				pcPrefs.InitializeExceptions();
 
 			// if there is a folder with shortcuts in it there we need to make sure that 
 			//   anythign in this folder that isnt in our prefs gets INTo our prefs;
