@@ -9,14 +9,15 @@ namespace QuaviLor.Classes
 	public class Shell32
 	{
 		/// <summary>
-		/// The icon the shell shows for the file; a file that is not there gets the default
-		/// application icon, as the shell shows for a shortcut whose target is gone.
+		/// The small (16x16) icon the shell shows for the file; a file that is not there gets the
+		/// default application icon, as the shell shows for a shortcut whose target is gone.
 		/// </summary>
 		public static Icon ExtractIcon(string strPath)
 		{
-			if( !System.IO.File.Exists(strPath) )
-				return SystemIcons.Application;
-			return Icon.ExtractAssociatedIcon(strPath);
+			Icon	icoFile = SystemIcons.Application;
+			if( System.IO.File.Exists(strPath) )
+				icoFile = Icon.ExtractAssociatedIcon(strPath);
+			return Icon.FromHandle(new Bitmap(icoFile.ToBitmap(), 16, 16).GetHicon());
 		}
 	}
 }
