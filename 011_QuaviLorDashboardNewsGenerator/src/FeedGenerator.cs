@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using System.Reflection.Emit;
 using System.Security;
 using System.Text;
-using QuaviLor.Dashboard.DashboardInstall;
 using QuaviLor.Dashboard.Installer;
 
 namespace QuaviLor.Dashboard.NewsGenerator
@@ -63,7 +62,7 @@ namespace QuaviLor.Dashboard.NewsGenerator
 		{
 			string strContent;
 			
-			QuaviLor.Dashboard.NewsGenerator.PrefsClass _prefs=new PrefsClass();
+			QuaviLor.Dashboard.PrefsClass _prefs=new PrefsClass();
 			PrefsSerializer.Deserialize(ref _prefs);
 
 			int nHandle=_prefs.nHandle;
