@@ -17,6 +17,7 @@ namespace QuaviLor.Dashboard.Installer
 	{
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.ProgressBar progressBar1;
 		private System.Windows.Forms.Timer timer1;
 		private System.ComponentModel.IContainer components;
@@ -50,6 +51,7 @@ namespace QuaviLor.Dashboard.Installer
 			this.components = new System.ComponentModel.Container();
 			this.label1 = new System.Windows.Forms.Label();
 			this.label2 = new System.Windows.Forms.Label();
+			this.label3 = new System.Windows.Forms.Label();
 			this.progressBar1 = new System.Windows.Forms.ProgressBar();
 			this.timer1 = new System.Windows.Forms.Timer(this.components);
 			this.SuspendLayout();
@@ -68,14 +70,21 @@ namespace QuaviLor.Dashboard.Installer
 			this.label2.Name = "label2";
 			this.label2.Size = new System.Drawing.Size(336, 16);
 			this.label2.TabIndex = 1;
-			this.label2.Text = "Downloading:";
+			this.label2.Text = "Please wait while they are downloaded.";
+			// 
+			// label3
+			// 
+			this.label3.Location = new System.Drawing.Point(8, 72);
+			this.label3.Name = "label3";
+			this.label3.Size = new System.Drawing.Size(336, 16);
+			this.label3.TabIndex = 2;
 			// 
 			// progressBar1
 			// 
-			this.progressBar1.Location = new System.Drawing.Point(8, 72);
+			this.progressBar1.Location = new System.Drawing.Point(8, 96);
 			this.progressBar1.Name = "progressBar1";
 			this.progressBar1.Size = new System.Drawing.Size(336, 16);
-			this.progressBar1.TabIndex = 2;
+			this.progressBar1.TabIndex = 3;
 			// 
 			// timer1
 			// 
@@ -85,9 +94,10 @@ namespace QuaviLor.Dashboard.Installer
 			// SecondaryDownloadForm
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(352, 98);
+			this.ClientSize = new System.Drawing.Size(352, 122);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.progressBar1,
+																		  this.label3,
 																		  this.label2,
 																		  this.label1});
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -124,9 +134,8 @@ namespace QuaviLor.Dashboard.Installer
 			WebClient wClient = new WebClient();
 			foreach (SecondaryDownloadFile file in DownloadList)
 			{
-				label2.Text = currentLanguage.CurrentLanguage.ProgramItems.ProgramScreens.SecondaryDownloadScreen.Label2
-					+ " " + URI.GetRemoteFileName(file.strRemoteFile);
-				label2.Refresh();
+				label3.Text = URI.GetRemoteFileName(file.strRemoteFile);
+				label3.Refresh();
 				try
 				{
 					wClient.DownloadFile(file.strRemoteFile, file.strLocalFile);
