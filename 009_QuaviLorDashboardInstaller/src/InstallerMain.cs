@@ -51,7 +51,9 @@ namespace QuaviLor.Dashboard.Installer
 						Application.Exit();
 						return;
 					}
-					Application.Run(new UpdateCentreForm());
+					UpdateCentreForm ucfForm = new UpdateCentreForm();
+					// The form closes (and so disposes) itself in its constructor when the list could not be had.
+					if (!ucfForm.IsDisposed) Application.Run(ucfForm);
 				} else if (args[0] == "/manage") {
 					Application.Run(new ComponentManagerForm());
 				} else if (args[0] == "/installnews") {
