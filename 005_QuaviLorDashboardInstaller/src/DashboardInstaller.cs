@@ -747,7 +747,7 @@ namespace QuaviLor.Dashboard.Installer
 			}
 			else
 			{
-				System.Diagnostics.Process.Start(Application.StartupPath + @"\dbstart.exe");
+				System.Diagnostics.Process.Start((Application.StartupPath + @"\dbstart.exe").Replace('\\', Path.DirectorySeparatorChar));
 			}
 
 			return true;

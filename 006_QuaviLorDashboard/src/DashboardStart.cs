@@ -79,7 +79,7 @@ namespace QuaviLor.Dashboard
 			}
 			
 			// Runs after all pending update files are in place.
-			Process.Start(Application.StartupPath + "\\dashboard.exe");
+			Process.Start((Application.StartupPath + "\\dashboard.exe").Replace('\\', Path.DirectorySeparatorChar));
 		}
 	}
 }

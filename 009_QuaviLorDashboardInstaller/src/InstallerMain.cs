@@ -386,7 +386,7 @@ namespace QuaviLor.Dashboard.Installer
 		private void ComponentManagerForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			if (bDashboardIsRunning) {
-				System.Diagnostics.Process.Start(Application.StartupPath + "\\dbstart.exe");
+				System.Diagnostics.Process.Start((Application.StartupPath + "\\dbstart.exe").Replace('\\', Path.DirectorySeparatorChar));
 			}
 		}
 	}
