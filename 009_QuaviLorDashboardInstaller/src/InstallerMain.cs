@@ -51,7 +51,9 @@ namespace QuaviLor.Dashboard.Installer
 						Application.Exit();
 						return;
 					}
-					Application.Run(new UpdateCentreForm());
+					UpdateCentreForm ucfForm = new UpdateCentreForm();
+					// The form closes (and so disposes) itself in its constructor when the list could not be had.
+					if (!ucfForm.IsDisposed) Application.Run(ucfForm);
 				} else if (args[0] == "/manage") {
 					Application.Run(new ComponentManagerForm());
 				} else if (args[0] == "/installnews") {
@@ -384,7 +386,7 @@ namespace QuaviLor.Dashboard.Installer
 		private void ComponentManagerForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			if (bDashboardIsRunning) {
-				System.Diagnostics.Process.Start(Application.StartupPath + "\\dbstart.exe");
+				System.Diagnostics.Process.Start((Application.StartupPath + "\\dbstart.exe").Replace('\\', Path.DirectorySeparatorChar));
 			}
 		}
 	}
