@@ -50,7 +50,7 @@ public class InstallerTests
 	}
 
 	/// A component description of the given version, beside a copy of the TechCritic DLL named after it.
-	static string Describe(string version, string name, string more)
+	internal static string Describe(string version, string name, string more)
 	{
 		string dir = Directory.CreateDirectory(Path.GetTempPath() + "components/").FullName;
 		File.Copy(Dir + "Downloaded Components/QuaviLor.Dashboard.TechCritic.dll", dir + name + ".dll", true);

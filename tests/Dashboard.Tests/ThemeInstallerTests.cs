@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using QuaviLor.Dashboard;
@@ -107,6 +110,76 @@ public class ThemeInstallerTests : IDisposable
 	static List<string> Install(string path)
 	{
 		return Drive(() => new InstallForm(path).ShowDialog(), DialogResult.OK);
+	}
+
+	static string[] Installed()
+	{
+		PrefsClass p = new PrefsClass();
+		PrefsSerializer.Deserialize(ref p);
+		return Array.ConvertAll(p.igGroup.ifFeature, f => f.strName);
+	}
+
+	static List<string> Drarivo(string[] args, params Action<Form>[] steps)
+	{
+		MethodInfo main = typeof(drarivo.AppStart).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+		return Drive(() => main.Invoke(null, new object[] { args }), DialogResult.OK, steps);
+	}
+
+	[Fact]
+	public void DrarivoInstallsAComponent()
+	{
+		Directory.CreateDirectory(Application.StartupPath + "/Features");
+		Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/Dashboard/ComponentPrefs");
+		Assert.Empty(Drarivo(new[] { "/install", InstallerTests.Describe("2.0", "Drarivo One", "") }, f => Click(f, "button1_Click")));
+		Assert.Equal(new[] { "Drarivo One" }, Installed());
+		Assert.True(File.Exists(Application.StartupPath + "/Features/Drarivo One.xml"));
+	}
+
+	[Fact]
+	public void DrarivoMakesANewsComponent()
+	{
+		Directory.CreateDirectory(Application.StartupPath + "/Features");
+		string feed = new Uri(Application.StartupPath + "/../../tests/data/www/feeds.example/news.rss").AbsoluteUri;
+		Assert.Empty(Drarivo(new[] { "/installnews" }, f => {
+			Field<TextBox>(f, "textBox1").Text = "Drarivo News";
+			Field<TextBox>(f, "textBox2").Text = feed;
+			Field<RadioButton>(f, "radioButton2").Checked = true;
+			Click(f, "button1_Click");
+		}));
+		Assert.Equal(new[] { "Drarivo News" }, Installed());
+		Assert.True(File.Exists(Application.StartupPath + "/Downloaded Components/QuaviLor.Dashboard.DrarivoNews.dll"));
+	}
+
+	[Fact]
+	public void DrarivoInstallsAThemeFromTheServerThatChangeThemeLists()
+	{
+		CopyTheme(tmp + "/themes.example/Blue", "Blue");
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		IWebProxy old = WebRequest.DefaultWebProxy;
+		Process server = Process.Start(new ProcessStartInfo("python3", Application.StartupPath + "/../../stubs/httpserver.py " + port + " " + tmp) { UseShellExecute = false });
+		List<string> shown;
+		try
+		{
+			for (int i = 0; i < 50; i++)
+				try { new TcpClient("127.0.0.1", port).Close(); break; } catch (SocketException) { System.Threading.Thread.Sleep(100); }
+			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
+			shown = Drarivo(new[] { "/installtheme", "http://themes.example/Blue/theme.xml" });
+		}
+		finally
+		{
+			WebRequest.DefaultWebProxy = old;
+			server.Kill();
+		}
+		Assert.Equal(new[] { Msg.ThemeInstalled }, shown);
+		Assert.Equal(9, Directory.GetFiles(Themes + "Blue").Length);
+		bool listed = false;
+		Drive(() => new ThemeWindow().ShowDialog(), DialogResult.OK, f => listed = Field<ListBox>(f, "listBox1").Items.Contains("Blue"));
+		Assert.True(listed);
+		Assert.Empty(Drarivo(new string[0]));
+		Assert.Empty(Drarivo(new[] { "/installtheme" }));
 	}
 
 	[Fact]
