@@ -11,9 +11,13 @@
 
 #ifdef LIB_user32
 #include <X11/Xlib.h>
+#include <unistd.h>
+
+static int nXErrors;
 
 static int IgnoreXError(Display *dpy, XErrorEvent *err)
 {
+	nXErrors++;
 	return 0;
 }
 
@@ -21,7 +25,10 @@ static int IgnoreXError(Display *dpy, XErrorEvent *err)
  * Delivers the message to the window of another process the way Mono's X11 driver posts window
  * messages to itself: a ClientMessage of type _SWF_PostMessageAtom carrying hwnd, msg, wParam and
  * lParam, sent to the X window that Form.Handle gives. The message is posted, so the result is
- * always 0. A stale or zero handle only gives an X error, which is ignored.
+ * always 0. A stale or zero handle only gives an X error, which is ignored. Windows' SendMessage
+ * returns only once the message is handled; X gives no such answer, so this waits (up to two seconds)
+ * for a window that the message closes to be gone, as a caller that reads what the closing window
+ * saved expects.
  */
 int SendMessage(int hwnd, int msg, int wParam, int lParam)
 {
@@ -43,6 +50,15 @@ int SendMessage(int hwnd, int msg, int wParam, int lParam)
 	ev.xclient.data.l[3] = lParam;
 	XSendEvent(dpy, ev.xclient.window, False, NoEventMask, &ev);
 	XSync(dpy, False);
+	for (int i = 0; i < 40; i++) {
+		XWindowAttributes attr;
+		nXErrors = 0;
+		XGetWindowAttributes(dpy, ev.xclient.window, &attr);
+		XSync(dpy, False);
+		if (nXErrors > 0)
+			break;
+		usleep(50000);
+	}
 	XSetErrorHandler(oldHandler);
 	XCloseDisplay(dpy);
 	return 0;
