@@ -7,4 +7,8 @@
 	<item><title>Tech-Critic reviews the new laptops</title><link>http://www.tech-critic.com/1</link></item>
 	<item><title>Graphics cards compared</title><link>http://www.tech-critic.com/2</link></item>
 	<item><title>A week with a tablet</title><link>http://www.tech-critic.com/3</link></item>
+	<item><title>Broadband prices fall again</title><link>http://www.tech-critic.com/4</link></item>
+	<item><title>Five keyboards reviewed</title><link>http://www.tech-critic.com/5</link></item>
+	<item><title>The quietest fans of the year</title><link>http://www.tech-critic.com/6</link></item>
+	<item><title>Readers' letters</title><link>http://www.tech-critic.com/7</link></item>
 </rdf:RDF>
