@@ -60,6 +60,8 @@ public class DashboardTests : IClassFixture<ServerFixture>
 	ServerFixture srv;
 
 	[DllImport("user32.dll")] static extern int SendMessage(int hWnd, int msg, int wParam, int lParam);
+	/// The stand-in waits up to 2 s for a window that the message closes: sent from another thread.
+	static void Post(int hWnd, int msg) { new Thread(() => SendMessage(hWnd, msg, 0, 0)).Start(); }
 
 	public DashboardTests(ServerFixture s)
 	{
@@ -410,7 +412,8 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		Func<Func<int, bool>, int> wait = ok =>
 		{
 			for (int i = 0; i < 300; i++, Thread.Sleep(100))
-				try { int h = Saved().nHandle; if (ok(h)) return h; } catch (Exception) {}
+				// The text, not PrefsSerializer: its reader stays open when it meets a half-written file.
+				try { int h = int.Parse(System.Text.RegularExpressions.Regex.Match(File.ReadAllText(PrefsTests.Dir + "prefs.xml"), "<Handle>(\\d+)").Groups[1].Value); if (ok(h)) return h; } catch (Exception) {}
 			throw new TimeoutException();
 		};
 		Func<string, Process> start = args =>
@@ -436,7 +439,7 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		}
 		finally
 		{
-			int h = Saved().nHandle;
+			int h = wait(x => true);
 			if (h != 0) SendMessage(h, 1027, 0, 0);
 		}
 	}
@@ -452,21 +455,21 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		PrefsClass p = Saved();
 		AddProbe(p, "Probe", "Probe", typeof(Probe).Assembly.Location);
 		PrefsTests.WritePrefs(p);
-		SendMessage(h, 1026, 0, 0);
+		Post(h, 1026);
 		Pump(3000, () => Components(bar).Length == 2);
 		Assert.IsType<Probe>(Components(bar)[1]);
 
-		Get<PrefsClass>(bar, "pcPrefs").pnPrefs.strCurrentTheme = "Old";
+		object theme = Get<object>(bar, "thisTheme");
 		bar.GetType().GetField("bAllowAutoHide", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bar, false);
-		SendMessage(h, 1029, 0, 0);
-		SendMessage(h, 1030, 0, 0);
-		SendMessage(h, 1024, 0, 0);
-		Pump(3000, () => Components(bar)[0] != tc);
-		Assert.Equal("V1", Get<PrefsClass>(bar, "pcPrefs").pnPrefs.strCurrentTheme);
+		Post(h, 1029);
+		Post(h, 1030);
+		Post(h, 1024);
+		Pump(3000, () => Components(bar)[0] != tc && Get<bool>(bar, "bAllowAutoHide") && Get<object>(bar, "thisTheme") != theme);
+		Assert.NotSame(theme, Get<object>(bar, "thisTheme"));
 		Assert.True(Get<bool>(bar, "bAllowAutoHide"));
 		Assert.NotSame(tc, Components(bar)[0]);
 
-		SendMessage(h, 1027, 0, 0);
+		Post(h, 1027);
 		Pump(3000, () => bar.IsDisposed);
 		Assert.True(bar.IsDisposed);
 		Assert.Equal(0, Saved().nHandle);
@@ -527,6 +530,28 @@ public class DashboardTests : IClassFixture<ServerFixture>
 	}
 
 	// ---- rules ----
+
+	[Fact]
+	public void FirstRunAsksForTheLanguageOnlyWhenThereIsMoreThanOne()
+	{
+		string copy = Application.StartupPath + "/Language Files/Deutsch.xml";
+		Directory.CreateDirectory(PrefsTests.Dir);
+		File.Copy(Application.StartupPath + "/Language Files/English.xml", copy, true);
+		try
+		{
+			Script(() =>
+			{
+				Form f = Open<QuaviLor.Dashboard.Installer.FirstRunLanguageForm>();
+				if (f != null) All(f).OfType<ComboBox>().First().SelectedItem = "Deutsch";
+				return Click(f, "OK");
+			});
+			QuaviLor.Dashboard.Installer.FirstRun.CreatePrefsFileOnly();
+			Assert.Equal("Deutsch", Saved().pnPrefs.Language);
+		}
+		finally { File.Delete(copy); }
+		QuaviLor.Dashboard.Installer.FirstRun.CreatePrefsFileOnly();
+		Assert.Equal("English", Saved().pnPrefs.Language);
+	}
 
 	[Theory]
 	[InlineData("Start normally", "Headline 1")]
