@@ -24,6 +24,14 @@ namespace AppBars
 		private AppBarDockStyle		abDock = AppBarDockStyle.Left;
 
 		/// <summary>
+		/// A bar on the screen edge has no caption or border of its own.
+		/// </summary>
+		public AppBar()
+		{
+			FormBorderStyle = FormBorderStyle.None;
+		}
+
+		/// <summary>
 		/// false: the bar is placed, but does not ask for screen space.
 		/// </summary>
 		public bool DoDock

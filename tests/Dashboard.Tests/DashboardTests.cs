@@ -556,7 +556,7 @@ public class DashboardTests : IClassFixture<ServerFixture>
 	[Theory]
 	[InlineData("Start normally", "Headline 1")]
 	[InlineData("Start with all components suspended", "")]
-	[InlineData("Repair Dashboard", null)]
+	[InlineData("Quit Dashboard", null)]
 	public void AfterARunThatDidNotCloseTheChoiceDecidesHowTheBarStarts(string choice, string headline)
 	{
 		Prefs(4711, "TC");
