@@ -86,11 +86,11 @@ namespace QuaviLor.Dashboard.SlideShow {
 				// Remote entries are never read from the web here, only from the copy
 				// RetrieveRemoteImages left in the cache folder.
 				if (this.pcPrefs.Images.ImageURI[0].IndexOf("http://") == -1) {
-					this.bmpCurrent = new Bitmap(this.pcPrefs.Images.ImageURI[0]);
+					this.bmpCurrent = new Bitmap(this.pcPrefs.Images.ImageURI[0].Replace('\\', Path.DirectorySeparatorChar));
 				}
 				else {
 					// Use the cached version of the file
-					this.bmpCurrent = new Bitmap(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Dashboard\ComponentPrefs\SlideShow\" + URI.GetRemoteFileName(this.pcPrefs.Images.ImageURI[0]));
+					this.bmpCurrent = new Bitmap((Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Dashboard\ComponentPrefs\SlideShow\" + URI.GetRemoteFileName(this.pcPrefs.Images.ImageURI[0])).Replace('\\', Path.DirectorySeparatorChar));
 				}
 				this.pictureBox1.Image = bmpCurrent;
 			}
@@ -401,7 +401,7 @@ namespace QuaviLor.Dashboard.SlideShow {
 				}
 				if (this.pcPrefs.Images.ImageURI[nCurrentImage].IndexOf("http://") == -1) {
 					// Use the registered local path for this image
-					this.bmpCurrent = new Bitmap(this.pcPrefs.Images.ImageURI[nCurrentImage]);
+					this.bmpCurrent = new Bitmap(this.pcPrefs.Images.ImageURI[nCurrentImage].Replace('\\', Path.DirectorySeparatorChar));
 				}
 				else {
 					string test1 = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
@@ -412,7 +412,7 @@ namespace QuaviLor.Dashboard.SlideShow {
 					// A missing or unreadable cache file leaves bmpCurrent null. The picture box
 					// goes blank, but the index still advances.
 					try {
-						this.bmpCurrent = new Bitmap(sFile);
+						this.bmpCurrent = new Bitmap(sFile.Replace('\\', Path.DirectorySeparatorChar));
 					}
 					catch (ArgumentNullException){}
 					catch (ArgumentException){}
