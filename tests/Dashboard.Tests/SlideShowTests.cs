@@ -37,7 +37,8 @@ public class SlideShowTests : IDisposable
 	}
 
 	static readonly string Cfg = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/Dashboard/ComponentPrefs/";
-	static readonly string Pics = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/My Pictures/";
+	static readonly string Home = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/";
+	static readonly string Pics = Home + "My Pictures/";
 	static readonly string Dir = Path.Combine(Path.GetTempPath(), "slides") + "/";
 	const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
 	Host host = new Host();
@@ -59,6 +60,7 @@ public class SlideShowTests : IDisposable
 	{
 		host.Dispose();
 		if (Directory.Exists(Pics)) Directory.Delete(Pics, true);
+		File.Delete(Home + "slide.bmp");
 	}
 
 	// An image told apart from the others by its width.
@@ -98,6 +100,19 @@ public class SlideShowTests : IDisposable
 	string[] Listed() { return ((SlideShowPrefs)Field(show, "pcPrefs")).Images.ImageURI; }
 	Timer Rotation { get { return (Timer)Field(show, "timer1"); } }
 
+	// Acts as the user on the modal window of that class once the code has opened it.
+	static void User(string form, Action<Form> act)
+	{
+		Timer user = new Timer();
+		user.Interval = 300;
+		user.Tick += delegate
+		{
+			foreach (Form f in Application.OpenForms)
+				if (f.GetType().Name == form) { user.Stop(); act(f); return; }
+		};
+		user.Start();
+	}
+
 	[Fact]
 	public void FirstLoadListsMyPicturesAndShowsTheFirst()
 	{
@@ -109,6 +124,23 @@ public class SlideShowTests : IDisposable
 		Assert.Equal(2, Listed().Length);
 		Assert.True(File.Exists(Cfg + "Slide Show.xml"));
 		Assert.Equal(10, Shown());
+	}
+
+	[Fact]
+	public void FirstLoadWithoutMyPicturesAsksForAFolder()
+	{
+		Picture(Home + "slide.bmp", 30);
+		User("DialogForm", delegate (Form f)
+		{
+			foreach (Control c in f.Controls)
+				if (c is TreeView)
+					foreach (TreeNode n in ((TreeView)c).Nodes[0].Nodes)
+						if (n.Text == "Personal") ((TreeView)c).SelectedNode = n;
+			foreach (Control c in f.Controls)
+				if (c.Text == "OK") { ((Button)c).PerformClick(); return; }
+		});
+		Load();
+		Assert.Equal(30, Shown());
 	}
 
 	[Fact]
@@ -185,23 +217,14 @@ public class SlideShowTests : IDisposable
 		Prefs(Picture(Dir + "1.png", 10), Picture(Dir + "2.png", 20));
 		string added = Picture(Dir + "3.png", 30);
 		Load();
-		Timer user = new Timer();
-		user.Interval = 300;
-		user.Tick += delegate
+		User("MainPrefsForm", delegate (Form f)
 		{
-			foreach (Form f in Application.OpenForms)
-			{
-				if (!(f is MainPrefsForm)) continue;
-				user.Stop();
-				((TextBox)Field(f, "textBox1")).Text = added;
-				((Button)Field(f, "button1")).PerformClick();
-				((ListBox)Field(f, "listBox1")).SelectedIndex = 0;
-				((Button)Field(f, "button2")).PerformClick();
-				f.Close();
-				return;
-			}
-		};
-		user.Start();
+			((TextBox)Field(f, "textBox1")).Text = added;
+			((Button)Field(f, "button1")).PerformClick();
+			((ListBox)Field(f, "listBox1")).SelectedIndex = 0;
+			((Button)Field(f, "button2")).PerformClick();
+			f.Close();
+		});
 		show.ShowPreferences();
 		SlideShowPrefs saved = new SlideShowPrefs();
 		SlideShowSerializer.Deserialize(ref saved);

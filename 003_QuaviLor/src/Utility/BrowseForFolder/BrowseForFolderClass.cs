@@ -7,17 +7,17 @@ namespace Utility.BrowseForFolder
 {
     public class BrowseForFolderClass : System.Windows.Forms.Design.FolderNameEditor
     {
-        private System.Windows.Forms.Design.FolderNameEditor.FolderBrowser myFolderBrowser;
+        private System.Windows.Forms.FolderBrowserDialog myFolderBrowser;
         public string BrowseForFolder(string title)
         {
-            myFolderBrowser = new System.Windows.Forms.Design.FolderNameEditor.FolderBrowser();
+            myFolderBrowser = new System.Windows.Forms.FolderBrowserDialog();
 
             myFolderBrowser.Description = title;
-            // The dialog result is ignored, so a cancelled dialog returns whatever DirectoryPath
+            // The dialog result is ignored, so a cancelled dialog returns whatever SelectedPath
             // then holds.
             myFolderBrowser.ShowDialog();
             
-            string FolderName = myFolderBrowser.DirectoryPath;
+            string FolderName = myFolderBrowser.SelectedPath;
 
             // A trailing backslash is added only to non-empty paths, so an empty result stays
             // empty and "C:\Data" becomes "C:\Data\".
