@@ -17,27 +17,7 @@ public class QuickLaunchTests : IDisposable
 	static readonly string QL = Path.Combine(AppData, "Microsoft/Internet Explorer/Quick Launch");
 	static readonly string Work = Path.Combine(AppData, "qltest");
 	static readonly MessageBoxClass Msg = new LanguageClass("English").CurrentLanguage.ProgramItems.Program.MessageBoxes;
-	readonly Host host = new Host();
-
-	class Host : Form, IMainForm, IMainForm2
-	{
-		public bool CanResize { get { return true; } }
-		public void ComponentResize(int n) { }
-		public void ComponentMinimize(int n, int h) { }
-		public void ComponentPrefs(int n) { }
-		public void AddComponent() { }
-		public void RemoveComponent(int n) { }
-		public void InvokePreferences() { }
-		public void InvokeProgramAbout() { }
-		public void ApplicationExit() { }
-		public void ChangeTheme() { }
-		public void SwitchSide() { }
-		public int RelayMessage(int s, int t, int m) { return 0; }
-		public int RelayMessage(int s, int t, string m) { return 0; }
-		public int FindComponent(string c) { return -1; }
-		public void HaltAutoHide() { }
-		public void ResumeAutoHide() { }
-	}
+	readonly ComponentHost host = new ComponentHost();
 
 	public QuickLaunchTests()
 	{

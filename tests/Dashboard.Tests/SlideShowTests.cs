@@ -16,32 +16,12 @@ using Xunit;
 // The slide show hosted in a plain form, set up and initialised as the dashboard's MainForm does.
 public class SlideShowTests : IDisposable
 {
-	class Host : Form, IMainForm, IMainForm2
-	{
-		public bool CanResize { get { return true; } }
-		public void ComponentResize(int n) {}
-		public void ComponentMinimize(int n, int h) {}
-		public void ComponentPrefs(int n) {}
-		public void AddComponent() {}
-		public void RemoveComponent(int n) {}
-		public void InvokePreferences() {}
-		public void InvokeProgramAbout() {}
-		public void ApplicationExit() {}
-		public void ChangeTheme() {}
-		public void SwitchSide() {}
-		public int RelayMessage(int s, int t, int m) { return 0; }
-		public int RelayMessage(int s, int t, string m) { return 0; }
-		public int FindComponent(string c) { return -1; }
-		public void HaltAutoHide() {}
-		public void ResumeAutoHide() {}
-	}
-
 	static readonly string Cfg = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/Dashboard/ComponentPrefs/";
 	static readonly string Home = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/";
 	static readonly string Pics = Home + "My Pictures/";
 	static readonly string Dir = Path.Combine(Path.GetTempPath(), "slides") + "/";
 	const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
-	Host host = new Host();
+	ComponentHost host = new ComponentHost();
 	SlideShowControl show = new SlideShowControl();
 
 	public SlideShowTests()
