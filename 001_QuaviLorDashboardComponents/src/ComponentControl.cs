@@ -479,15 +479,15 @@ namespace QuaviLor.Dashboard.Components
         private void SuspendClick(object sender, System.EventArgs e)
         {
             // The clicked item's own text decides the direction. Any other text leaves the state
-            // unchanged.
+            // unchanged. An override need not call base, so the item's text is set here too.
             if(((MenuItem)sender).Text == "Suspend this Component")
             {
-                bSuspend = true;
+                SuspendComponent();
                 ((MenuItem)sender).Text = "Resume this Component";
             }
             else if(((MenuItem)sender).Text == "Resume this Component")
             {
-                bSuspend = false;
+                ResumeComponent();
                 ((MenuItem)sender).Text = "Suspend this Component";
             }
         }

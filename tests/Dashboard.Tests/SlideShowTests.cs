@@ -79,6 +79,7 @@ public class SlideShowTests : IDisposable
 	int Shown() { Image i = ((PictureBox)Field(show, "pictureBox1")).Image; return i == null ? 0 : i.Width; }
 	string[] Listed() { return ((SlideShowPrefs)Field(show, "pcPrefs")).Images.ImageURI; }
 	Timer Rotation { get { return (Timer)Field(show, "timer1"); } }
+	ContextMenu Menu { get { return (ContextMenu)Field(show, "thisComponentMenu"); } }
 
 	// Acts as the user on the modal window of that class once the code has opened it.
 	static void User(string form, Action<Form> act)
@@ -214,14 +215,15 @@ public class SlideShowTests : IDisposable
 	}
 
 	[Fact]
-	public void SuspendStopsTheRotationAndResumeStartsFromTheFirst()
+	public void ItsOwnMenuSuspendsTheRotationAndResumeStartsFromTheFirst()
 	{
 		Prefs(Picture(Dir + "1.png", 10), Picture(Dir + "2.png", 20));
 		Load();
 		Call("pictureBox2_Click");
-		show.SuspendComponent();
+		Menu.MenuItems[0].PerformClick();
 		Assert.False(Rotation.Enabled);
-		show.ResumeComponent();
+		Assert.Equal("Resume this Component", Menu.MenuItems[0].Text);
+		Menu.MenuItems[0].PerformClick();
 		Assert.True(Rotation.Enabled);
 		Assert.Equal(10, Shown());
 	}
