@@ -22,6 +22,14 @@ namespace JCMLib
 		public NotifyIconEx()
 		{
 			niIcon.Click += new EventHandler(this.niIcon_Click);
+			// Mono's NotifyIcon fails in its finalizer once the display is gone, so the icon is
+			// released when the application exits.
+			Application.ApplicationExit += new EventHandler(this.Application_Exit);
+		}
+
+		private void Application_Exit(object sender, EventArgs e)
+		{
+			niIcon.Dispose();
 		}
 
 		public ContextMenu ContextMenu
