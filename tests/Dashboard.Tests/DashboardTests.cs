@@ -224,7 +224,9 @@ public class DashboardTests : IClassFixture<ServerFixture>
 	public void FirstStartSetsUpAndDocksTheBarWithTechCriticAndListsTheMissingComponents()
 	{
 		Registry.CurrentUser.DeleteSubKeyTree(Key, false);
-		File.Delete(PrefsTests.Dir + "prefs.xml");
+		// An old prefs.xml that cannot be read: a first run writes it anew.
+		Directory.CreateDirectory(PrefsTests.Dir);
+		File.WriteAllText(PrefsTests.Dir + "prefs.xml", "<Dashboard><Prefs>");
 		bool splash = false;
 		string[] errors = null, headlines = null;
 		string title = null;
@@ -334,29 +336,35 @@ public class DashboardTests : IClassFixture<ServerFixture>
 	}
 
 	[Fact]
-	public void HidingSlidesTheBarOffShowsTheStripAndTheStripBringsItBack()
+	public void HidingSlidesTheBarOffShowsTheStripAndTheStripBringsItBackTwice()
 	{
 		PrefsClass p = Prefs(0, "TC");
 		p.pnPrefs.AutoHide = true;
 		PrefsTests.WritePrefs(p);
 		MainForm bar = Bar();
 		ReVisWnd strip = Get<ReVisWnd>(bar, "hoverWindow");
-		int[] hidden = null;
-		Script(() => strip.Visible,
-			() =>
-			{
-				hidden = new[] { bar.Left, strip.Left };
-				Call(strip, "OnMouseEnter", EventArgs.Empty);
-				return true;
-			});
-		Call(bar, "timer1_Tick", null, EventArgs.Empty);
-		Pump(8000, () => hidden != null && !strip.Visible);
+		for (int round = 0; round < 2; round++)
+		{
+			int[] hidden = null;
+			Script(() => strip.Visible,
+				() =>
+				{
+					hidden = new[] { bar.Left, strip.Left };
+					Call(strip, "OnMouseEnter", EventArgs.Empty);
+					return true;
+				});
+			Call(bar, "timer1_Tick", null, EventArgs.Empty);
+			Pump(8000, () => hidden != null && !strip.Visible);
 
-		Assert.True(hidden[0] >= Right);
-		Assert.Equal(Right - 2, hidden[1]);
-		Assert.Equal(Right - 156, bar.Left);
-		Assert.False(strip.Visible);
-		bar.ApplicationExit();
+			Assert.True(hidden[0] >= Right);
+			Assert.Equal(Right - 2, hidden[1]);
+			Assert.Equal(Right - 156, bar.Left);
+			Assert.False(strip.Visible);
+			// The strip's dialog left no owner disabled: the bar takes clicks again.
+			Assert.True(bar.Enabled);
+		}
+		Menu(bar, "Exit").PerformClick();
+		Assert.True(bar.IsDisposed);
 	}
 
 	[Fact]
@@ -527,6 +535,28 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		File.Delete(Application.StartupPath + "/DBUpdate/dbstart.exe");
 		if (!gac) Directory.Delete("/assembly", true);
 		bar.ApplicationExit();
+	}
+
+	[Fact]
+	public void UpdateCentreWithoutAListSaysSoAndNothingElseHappens()
+	{
+		File.Delete(srv.Root + "/www.updates.example/Components/Repository-1_1/currentversion.xml");
+		Prefs(0, "TC");
+		FirstRunKey("false");
+		MainForm bar = Bar();
+		List<string> said = new List<string>();
+		Script(() => Answer("OK", said));
+		Menu(bar, "Update Centre").PerformClick();
+		Assert.False(bar.IsDisposed);
+		Menu(bar, "Exit").PerformClick();
+
+		MainForm started = null;
+		// Were a bar started, this closes it.
+		Script(() => Answer("OK", said), () => { started = Open<MainForm>(); if (started != null) started.ApplicationExit(); return started != null; });
+		Main("/repository");
+		scripts.ForEach(t => t.Stop());
+		Assert.Null(started);
+		Assert.Equal(2, said.Count(m => m == "The Update Centre could not be downloaded. Please check your Internet connection."));
 	}
 
 	// ---- rules ----

@@ -63,7 +63,9 @@ namespace QuaviLor.Dashboard
                     // Each switch branch opens only its own window and returns without starting
                     // the main window.
                     UpdateCentreForm UCObj = new UpdateCentreForm();
-                    UCObj.ShowDialog();
+                    // The form closes (and so disposes) itself in its constructor when the list
+                    // could not be had.
+                    if (!UCObj.IsDisposed) UCObj.ShowDialog();
                 }
                 //or if a user is attempting to access the Component Manager
                 else if (args[0] == "/manager")
@@ -129,9 +131,7 @@ namespace QuaviLor.Dashboard
                     // A missing key makes the read above throw, so the key is created and the run
                     // treated as a first run.
                     RegistryKey RegCreate = Registry.CurrentUser.CreateSubKey(@"Software\STOP Network Productions\Dashboard");
-                    // This writes the boolean, which the registry stores as the text "True"; the
-                    // comparison below only matches lowercase "true".
-                    RegCreate.SetValue("FirstRun", true);
+                    RegCreate.SetValue("FirstRun", "true");
                     RegCreate.Close();
                     FirstRunValue = "true";
                 }

@@ -757,7 +757,10 @@ namespace QuaviLor.Dashboard
 		public void AddComponent()
 		{
 			bAllowAutoHide = false;
-			new Installer.UpdateCentreForm().ShowDialog();
+			Installer.UpdateCentreForm ucfForm = new Installer.UpdateCentreForm();
+			// The form closes (and so disposes) itself in its constructor when the list could
+			// not be had.
+			if (!ucfForm.IsDisposed) ucfForm.ShowDialog();
 		}
 
 		public void AddNewAndRetag()
@@ -1747,7 +1750,7 @@ namespace QuaviLor.Dashboard
 					Left = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Right - 156;
 					DockForm();
 					bHidden = false;
-					hoverWindow.Hide();
+					hoverWindow.Close();
 				}
 			}
 			else
@@ -1759,7 +1762,7 @@ namespace QuaviLor.Dashboard
 					Left = 0;
 					DockForm();
 					bHidden = false;
-					hoverWindow.Hide();
+					hoverWindow.Close();
 				}
 			}
 		}
