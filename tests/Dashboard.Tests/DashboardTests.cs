@@ -116,6 +116,29 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		p.igGroup.AddFeature(60, file, name, name, false, true);
 	}
 
+	/// prefs.xml with the list a first run writes: Longhorn Clock and Email Checker (features 0 and 3) cannot load.
+	static PrefsClass FirstRunList()
+	{
+		PrefsClass p = Prefs(0);
+		QuaviLor.Dashboard.Installer.DashInstallPre.InstallClock(ref p);
+		QuaviLor.Dashboard.Installer.DashInstallPre.InstallQuicklaunch(ref p);
+		QuaviLor.Dashboard.Installer.DashInstallPre.InstallSlide(ref p);
+		QuaviLor.Dashboard.Installer.DashInstallPre.InstallEmailChecker(ref p);
+		QuaviLor.Dashboard.Installer.DashInstallPre.InstallTC(ref p);
+		PrefsTests.WritePrefs(p);
+		return p;
+	}
+
+	/// The bar on the first run's list, its errors window closed.
+	static MainForm FirstRunBar()
+	{
+		MainForm bar = Bar();
+		Open<InitializeErrorForm>().Close();
+		return bar;
+	}
+
+	static string[] Kinds(MainForm mf) { return Components(mf).Select(c => c == null ? null : c.GetType().Name).ToArray(); }
+
 	static PrefsClass Saved() { PrefsClass p = new PrefsClass(); PrefsSerializer.Deserialize(ref p); return p; }
 	static string[] Names(PrefsClass p) { return p.igGroup.ifFeature.Select(f => f.strName).ToArray(); }
 	static void FirstRunKey(string v) { Registry.CurrentUser.CreateSubKey(Key).SetValue("FirstRun", v); }
@@ -559,6 +582,91 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		Assert.Equal(2, said.Count(m => m == "The Update Centre could not be downloaded. Please check your Internet connection."));
 	}
 
+	// ---- the first run's list: features 0 and 3 fail, and slot, Tag and feature index stay one number ----
+
+	[Fact]
+	public void RemoveComponentFromTheMenuAndFromTheComponentTakesThatOne()
+	{
+		FirstRunList();
+		MainForm bar = FirstRunBar();
+		Control tc = (Control)Components(bar)[4], ql = (Control)Components(bar)[1];
+		Menu(bar, "Remove Component").MenuItems.Cast<MenuItem>().First(m => m.Text == "Tech-Critic News").PerformClick();
+		Assert.True(tc.IsDisposed);
+		Get<ContextMenu>(ql, "thisComponentMenu").MenuItems.Cast<MenuItem>().First(m => m.Text == "Remove this Component").PerformClick();
+		Assert.True(ql.IsDisposed);
+		Assert.Equal(new[] { "Longhorn Clock", "Slide Show", "Email Checker" }, Names(Saved()));
+		Assert.Equal(new[] { null, "SlideShowControl", null }, Kinds(bar));
+		Assert.Equal(1, ((ComponentControl)Components(bar)[1]).Tag);
+		bar.ApplicationExit();
+	}
+
+	[Fact]
+	public void HeightsAndClosedStateStayWithTheirComponentAcrossARestart()
+	{
+		FirstRunList();
+		MainForm bar = FirstRunBar();
+		ComponentControl slides = (ComponentControl)Components(bar)[2];
+		slides.ComponentControl_MouseDown(slides, new MouseEventArgs(MouseButtons.Left, 1, slides.Width - 10, 8, 0));
+		Assert.Equal(new[] { false, false, true, false, false }, Saved().igGroup.ifFeature.Select(f => f.bClosed));
+		bar.ApplicationExit();
+
+		bar = FirstRunBar();
+		Assert.Equal(100, ((Control)Components(bar)[1]).Height);
+		Assert.Equal(new[] { 120, 100, 100, 108 }, Saved().igGroup.ifFeature.Where((f, i) => i != 2).Select(f => f.Height));
+		Assert.True(((ComponentControl)Components(bar)[2]).Closed);
+		bar.ApplicationExit();
+	}
+
+	[Fact]
+	public void AComponentInstalledWhileTheBarRunsShowsItsHeadlinesAtOnce()
+	{
+		PrefsClass p = FirstRunList();
+		p.igGroup.RemoveFeature(4);
+		PrefsTests.WritePrefs(p);
+		MainForm bar = FirstRunBar();
+		p = Saved();
+		QuaviLor.Dashboard.Installer.DashInstallPre.InstallTC(ref p);
+		PrefsTests.WritePrefs(p);
+		Post(bar.Handle.ToInt32(), 1026);
+		Pump(3000, () => Components(bar).Length == 5);
+		Assert.Equal(Six, Headlines((Control)Components(bar)[4]));
+		Assert.Equal(4, ((ComponentControl)Components(bar)[4]).Tag);
+		bar.ApplicationExit();
+	}
+
+	[Fact]
+	public void AnEntryWhoseFeatureFileIsMissingIsListedAndAddsNoPanel()
+	{
+		PrefsClass p = FirstRunList();
+		p.igGroup.AddFeature(80, Features + "Gone.xml", "Gone", "Gone", false, true);
+		PrefsTests.WritePrefs(p);
+		MainForm bar = Bar();
+		ComponentCreateError[] errors = Open<InitializeErrorForm>().ErrorList.Cast<ComponentCreateError>().ToArray();
+		Assert.Equal(new[] { 0, 3, 5 }, errors.Select(e => e.ComponentNumber));
+		Assert.Equal("System.IO.FileNotFoundException", errors[2].ErrorMessage);
+		Assert.Equal(new[] { null, "QuickLaunchControl", "SlideShowControl", null, "TechCriticControl", null }, Kinds(bar));
+		Open<InitializeErrorForm>().Close();
+		bar.ApplicationExit();
+	}
+
+	[Fact]
+	public void SwitchSideTitlesAndReorderReachEveryLoadedComponent()
+	{
+		FirstRunList();
+		MainForm bar = FirstRunBar();
+		Menu(bar, "Switch Side").PerformClick();
+		Assert.All(Components(bar).OfType<ComponentControl>(), c => Assert.Equal("Left", c.ScreenSide));
+		Assert.Equal("Quick Launch", ((ComponentControl)Components(bar)[1]).ComponentTitle);
+
+		Script(() => { All(Open<PrefsForm>()).OfType<ListBox>().First().SelectedIndex = 1; return Click(Open<PrefsForm>(), "Move Down"); },
+			() => Click(Open<PrefsForm>(), "OK"));
+		Menu(bar, "Program Preferences").PerformClick();
+		Pump(300);
+		Assert.Equal(new[] { null, "SlideShowControl", "QuickLaunchControl", null, "TechCriticControl" }, Kinds(bar));
+		Assert.Equal(new[] { 1, 2, 4 }, Components(bar).OfType<ComponentControl>().Select(c => c.Tag));
+		bar.ApplicationExit();
+	}
+
 	// ---- rules ----
 
 	[Fact]
@@ -615,7 +723,7 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		MainForm bar = Bar();
 		ComponentCreateError e = (ComponentCreateError)Assert.Single(Open<InitializeErrorForm>().ErrorList);
 		Assert.Equal(new[] { "Broken", cls, error, cause }, new[] { e.ComponentName, e.ComponentClass, e.ErrorMessage, e.ErrorCause });
-		Assert.Equal("Tech-Critic News", ((ComponentControl)Components(bar)[0]).ComponentTitle);
+		Assert.Equal("Tech-Critic News", ((ComponentControl)Components(bar)[1]).ComponentTitle);
 		Open<InitializeErrorForm>().Close();
 		bar.ApplicationExit();
 	}

@@ -411,8 +411,8 @@ namespace QuaviLor.Dashboard
 
 		/// <summary>
 		/// Loads every feature listed in the prefs by reflection and stacks them downward from y =
-		/// 17, below the 16 px options button. nCountComp only advances on success, so a failed
-		/// plug-in leaves a null slot at the end of tpObject rather than a gap in the middle.
+		/// 17, below the 16 px options button. A feature that fails to load leaves its slot in
+		/// tpObject empty, so a component's slot, Tag and feature index stay one number.
 		/// </summary>
 		private void InitializeComponents(bool bSuspendOnInit)
 		{
@@ -420,7 +420,7 @@ namespace QuaviLor.Dashboard
 			IComponentInterface cci = new IComponentInterface(null);
 			bool bStartSuspended = true;
 			int nTop = 17;
-			int nCountComp = 0; int i =0;
+			int i =0;
 			try { PrefsSerializer.Deserialize(ref pcPrefs); }
 			catch (FileNotFoundException) 
 			{
@@ -439,9 +439,6 @@ namespace QuaviLor.Dashboard
 			Feature currentFeature = new Feature();
 			for(int j = 0; j < pcPrefs.igGroup.ifFeature.Length; j++)
 			{
-				// On FileNotFoundException the error record built below is not added to
-				// alErrorList. The loop then goes on with whatever currentFeature still holds from
-				// the previous iteration.
 				try { FeatureSerializer.Deserialize(ref currentFeature, pcPrefs.igGroup.ifFeature[j].strFile);	}
 				catch(FileNotFoundException fnfe)
 				{
@@ -452,12 +449,14 @@ namespace QuaviLor.Dashboard
 					cce.InnerException = fnfe.ToString();
 					cce.ComponentNumber = j;
 					cce.ErrorCause = currentLanguage.CurrentLanguage.ProgramItems.Program.InitializationErrors.FileNotFound;
+					alErrorList.Add(cce);
+					continue;
 				}
 				try
 				{
 					Assembly assComponentDLL = Assembly.LoadFrom(currentFeature.strAssemblyLocation);
 					Type typeComponent = assComponentDLL.GetType(currentFeature.strClassName);
-					tpObject[nCountComp] = Activator.CreateInstance(typeComponent);
+					tpObject[j] = Activator.CreateInstance(typeComponent);
 				}
 				catch(ArgumentNullException ane)
 				{
@@ -507,14 +506,12 @@ namespace QuaviLor.Dashboard
 					alErrorList.Add(cce);
 					continue;
 				}
-				// Indexes into ifFeature use nCountComp, except for the title and height, which use j.
-				// These stay equal only while no earlier feature has failed.
-				cci.CastedObject = tpObject[nCountComp];
-				cci.Tag = nCountComp;
+				cci.CastedObject = tpObject[j];
+				cci.Tag = j;
 				if (currentFeature.strPrefsLocation != null)
 					cci.HasPrefs = true;
 				cci.Top = nTop;
-				cci.Closed = pcPrefs.igGroup.ifFeature[nCountComp].bClosed;
+				cci.Closed = pcPrefs.igGroup.ifFeature[j].bClosed;
 				cci.Left = 0;
 				cci.Width = 156;
 				cci.ComponentTitle = pcPrefs.igGroup.ifFeature[j].strTitle;
@@ -525,7 +522,7 @@ namespace QuaviLor.Dashboard
 				cci.ScreenSide = pcPrefs.pnPrefs.strSide;
 				cci.CurrentLanguage = currentLanguage;
 				cci.Parent = this;
-				GiveComponentTheme(nCountComp);
+				GiveComponentTheme(j);
 				// bStartSuspended is always true, so this reads: suspend when the preference says
 				// start suspended, or when the caller asked for a suspended start.
 				if (pcPrefs.pnPrefs.bStartSuspended == bStartSuspended ||
@@ -536,7 +533,7 @@ namespace QuaviLor.Dashboard
 				}
 				try
 				{
-					if (pcPrefs.igGroup.ifFeature[nCountComp].bClosed == false)
+					if (pcPrefs.igGroup.ifFeature[j].bClosed == false)
 					{
 						cci.Height = pcPrefs.igGroup.ifFeature[j].Height;
 						cci.InitializeControl();
@@ -553,7 +550,6 @@ namespace QuaviLor.Dashboard
 				nTop += cci.Height;
 				cci.Show();
 				cci.Invalidate();
-				nCountComp++;
 				this.nNextComponent++;
 			}
 			// A null slot left by a failed load throws NullReferenceException, which is ignored.
@@ -580,10 +576,10 @@ namespace QuaviLor.Dashboard
 				IComponentInterface cci = new IComponentInterface(null);
 				for (int j = 0; j < this.tpObject.Length; j++)
 				{
+					if (this.tpObject[j] == null) continue;
 					cci.CastedObject = this.tpObject[j];
 					// Titles are matched by the exact full type name. Types not listed keep the
-					// title from the prefs. A null slot ends the whole pass through the outer
-					// catch.
+					// title from the prefs.
 					switch (this.tpObject[j].GetType().FullName)
 					{
 						case "QuaviLor.Dashboard.WeatherNetwork.WeatherControl":
@@ -691,8 +687,8 @@ namespace QuaviLor.Dashboard
 
 		/// <summary>
 		/// Reorders tpObject to follow the feature order in the prefs, matching by class name. Two
-		/// features with the same class add that object twice, and objects that match no feature
-		/// are left behind at the tail.
+		/// features with the same class add that object twice, and a feature that matches no
+		/// object keeps an empty slot.
 		/// </summary>
 		private void ShuffleComponents()
 		{
@@ -703,7 +699,8 @@ namespace QuaviLor.Dashboard
 			{
 				try { FeatureSerializer.Deserialize(ref curFeature, pcPrefs.igGroup.ifFeature[i].strFile); }
 				catch (IndexOutOfRangeException) { continue; }
-				
+				catch (FileNotFoundException) { alTemp.Add(null); continue; }
+				int nFound = alTemp.Count;
 				for (int j=0;j < tpObject.Length; j++)
 				{
 					try
@@ -714,6 +711,8 @@ namespace QuaviLor.Dashboard
 					catch (NullReferenceException) {}
 					catch (IndexOutOfRangeException) {}
 				}
+				if (alTemp.Count == nFound)
+					alTemp.Add(null);
 			}
 			
 			for (int i = 0; i < alTemp.Count; i++)
@@ -724,13 +723,12 @@ namespace QuaviLor.Dashboard
 
 	
 		/// <summary>
-		/// Restacks the live components from y = 17 in array order and renumbers their Tags 0, 1, 2
-		/// and so on, skipping null slots, so that the Tags equal the compacted indexes.
+		/// Restacks the live components from y = 17 in array order and gives each the Tag of its
+		/// slot, skipping null slots.
 		/// </summary>
 		private void ReTagComponents()
 		{
 			int nNextTop = 17;
-			int nTag = 0;
 			PrefsSerializer.Serialize(ref pcPrefs);
 			IComponentInterface cci = new IComponentInterface(null);
 			
@@ -739,9 +737,8 @@ namespace QuaviLor.Dashboard
 				if (tpObject[i] != null)
 				{
 					cci.CastedObject = tpObject[i];
-					cci.Tag = nTag;
+					cci.Tag = i;
 					cci.Top = nNextTop;
-					nTag++;
 					nNextTop += cci.Height;
 				}
 			}
@@ -827,6 +824,12 @@ namespace QuaviLor.Dashboard
 				cce.ErrorCause = currentLanguage.CurrentLanguage.ProgramItems.Program.InitializationErrors.BadImageFormatException;
 				alErrors.Add(cce);
 			}
+			// The new object is appended, so its index equals the last feature index and the
+			// tpObject and ifFeature arrays stay parallel; one that failed leaves its slot empty.
+			alNew.Add(tmpObject);
+			this.tpObject = new object[alNew.Count];
+			for (int i = 0; i < alNew.Count; i++)
+				tpObject[i] = alNew[i];
 			if(alErrors.Count > 0)
 			{
 				QuaviLor.Dashboard.InitializeErrorForm newElf = new InitializeErrorForm();
@@ -834,12 +837,6 @@ namespace QuaviLor.Dashboard
 				newElf.ShowDialog();
 				return;
 			}
-			// The new object is appended, so its index equals the last feature index and the
-			// tpObject and ifFeature arrays stay parallel.
-			alNew.Add(tmpObject);
-			this.tpObject = new object[alNew.Count];
-			for (int i = 0; i < alNew.Count; i++)
-				tpObject[i] = alNew[i];
 			ReTagComponents();
 			InitializeSingleComponent(this.tpObject[this.tpObject.Length-1], currentFeature, this.tpObject.Length-1);
 			assComponentDLL = null;
@@ -869,20 +866,19 @@ namespace QuaviLor.Dashboard
 				cci = new IComponentInterface(this.tpObject[nIndex]);
 				cci.Hide();
 				cci.Dispose();
-				tpObject[nIndex] = null;
 			}
 			catch (IndexOutOfRangeException) {}
 			catch (NullReferenceException) {}
-			// Retagging happens while the removed slot is still null. ReTagComponents skips nulls,
-			// so the later compaction leaves the Tags matching the final indexes.
-			ReTagComponents();
+			// Only the removed slot is taken out, so the slots stay with their features, and
+			// the Tags then follow the slots.
 			ArrayList alNew = new ArrayList();
 			for (int i = 0; i < tpObject.Length; i++)
-				if (tpObject[i] != null)
+				if (i != nIndex)
 					alNew.Add(tpObject[i]);
 			this.tpObject = new object[alNew.Count];
 			for (int i = 0; i < alNew.Count; i++)
 				tpObject[i] = alNew[i];
+			ReTagComponents();
 			GC.Collect();
 		}
 
@@ -891,6 +887,7 @@ namespace QuaviLor.Dashboard
 			IComponentInterface cci = new IComponentInterface(null);
 			for (int i = 0; i < tpObject.Length; i++)
 			{
+				if (tpObject[i] == null) continue;
 				cci.CastedObject = tpObject[i];
 				if (cci.Closed == true)
 					ComponentMinimize(i, pcPrefs.igGroup.ifFeature[i].Height);
@@ -1784,6 +1781,7 @@ namespace QuaviLor.Dashboard
 			{
 				for (i = 0; i < tpObject.Length; i++)
 				{
+					if (tpObject[i] == null) continue;
 					cci.CastedObject = tpObject[i];
 					cci.SwitchingSide();
 					cci.ScreenSide = this.pcPrefs.pnPrefs.strSide;
@@ -1792,7 +1790,7 @@ namespace QuaviLor.Dashboard
 			catch (NullReferenceException) {}
 			if (pcPrefs.pnPrefs.nScreen == 0)
 				this.DockForm();
-			try { for (i = 0; i < tpObject.Length; i++) { cci.CastedObject = tpObject[i]; cci.Invalidate(); } } 
+			try { for (i = 0; i < tpObject.Length; i++) if (tpObject[i] != null) { cci.CastedObject = tpObject[i]; cci.Invalidate(); } } 
 			catch (NullReferenceException) {}
 			GC.ReRegisterForFinalize(cci);
 			cci = null;
