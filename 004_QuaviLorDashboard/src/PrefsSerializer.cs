@@ -237,9 +237,8 @@ namespace QuaviLor.Dashboard
 			strPath += "\\Dashboard\\" + "prefs.xml";
 
 			XmlSerializer serializerXml = new XmlSerializer(typeof(PrefsClass));
-			StreamReader stmReader = new StreamReader(strPath);
-			pcPrefs = (PrefsClass)serializerXml.Deserialize(stmReader);
-			stmReader.Close();
+			using (StreamReader stmReader = new StreamReader(strPath))
+				pcPrefs = (PrefsClass)serializerXml.Deserialize(stmReader);
 		}
 
 	}

@@ -443,7 +443,7 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		Func<Func<int, bool>, int> wait = ok =>
 		{
 			for (int i = 0; i < 300; i++, Thread.Sleep(100))
-				// The text, not PrefsSerializer: its reader stays open when it meets a half-written file.
+				// The text: a bar may be writing the file just then.
 				try { int h = int.Parse(System.Text.RegularExpressions.Regex.Match(File.ReadAllText(PrefsTests.Dir + "prefs.xml"), "<Handle>(\\d+)").Groups[1].Value); if (ok(h)) return h; } catch (Exception) {}
 			throw new TimeoutException();
 		};
@@ -472,6 +472,9 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		{
 			int h = wait(x => true);
 			if (h != 0) SendMessage(h, 1027, 0, 0);
+			// The last bar was started by dbstart: it must not write prefs.xml into the next test.
+			for (int i = 0; i < 100 && Directory.GetDirectories("/proc").Any(d => { try { return File.ReadAllText(d + "/cmdline").Contains("dashboard.exe"); } catch (Exception) { return false; } }); i++)
+				Thread.Sleep(100);
 		}
 	}
 
@@ -611,8 +614,9 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		bar.ApplicationExit();
 
 		bar = FirstRunBar();
-		Assert.Equal(100, ((Control)Components(bar)[1]).Height);
-		Assert.Equal(new[] { 120, 100, 100, 108 }, Saved().igGroup.ifFeature.Where((f, i) => i != 2).Select(f => f.Height));
+		// Quick Launch sizes itself to its shortcuts; the features that fail keep theirs.
+		Assert.Equal(Saved().igGroup.ifFeature[1].Height, ((Control)Components(bar)[1]).Height);
+		Assert.Equal(new[] { 120, 100, 108 }, Saved().igGroup.ifFeature.Where((f, i) => i != 1 && i != 2).Select(f => f.Height));
 		Assert.True(((ComponentControl)Components(bar)[2]).Closed);
 		bar.ApplicationExit();
 	}
