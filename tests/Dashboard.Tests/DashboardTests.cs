@@ -473,8 +473,7 @@ public class DashboardTests : IClassFixture<ServerFixture>
 			int h = wait(x => true);
 			if (h != 0) SendMessage(h, 1027, 0, 0);
 			// The last bar was started by dbstart: it must not write prefs.xml into the next test.
-			for (int i = 0; i < 100 && Directory.GetDirectories("/proc").Any(d => { try { return File.ReadAllText(d + "/cmdline").Contains("dashboard.exe"); } catch (Exception) { return false; } }); i++)
-				Thread.Sleep(100);
+			Pump(10000, () => !Directory.GetDirectories("/proc").Any(d => { try { return File.ReadAllText(d + "/cmdline").Contains("dashboard.exe"); } catch (Exception) { return false; } }));
 		}
 	}
 
