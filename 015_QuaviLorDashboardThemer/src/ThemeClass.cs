@@ -152,64 +152,69 @@ namespace QuaviLor.Dashboard.Themer
 			reader.XmlResolver = null;
 			// theme.xml is read twice. This reader only finds the version attribute on the Theme
 			// element, and the serializer then reads the whole file again.
-			while (reader.Read())
+			try
 			{
-				if (reader.Name == "Theme")
+				while (reader.Read())
 				{
-					// Only an exact "2.0" string counts as supported. "2" or "2.00" takes the
-					// not-supported branch, and Version is then left as the caller passed it.
-					if (reader.GetAttribute("version") == "2.0")
+					if (reader.Name == "Theme")
 					{
-						this.dThemeVersion = 2.0;
-						Version = 2.0;
-
-						ThemePrefs_V2 tpPref = new ThemePrefs_V2();
-						ThemeSerializer_V2.Deserialize(ref tpPref,
-								Application.StartupPath + "\\Themes\\" +
-								strCurrentTheme + "\\theme.xml");
-
-						try
+						// Only an exact "2.0" string counts as supported. "2" or "2.00" takes the
+						// not-supported branch, and Version is then left as the caller passed it.
+						if (reader.GetAttribute("version") == "2.0")
 						{
-							// A missing image file surfaces as ArgumentException from the Bitmap
-							// constructor. That exception triggers the fallback below. Other
-							// exception types are not caught here.
-							ReturnThemeV2(strCurrentTheme, ref tpPref);
-						}
-						catch(System.ArgumentException)
-						{
-							MessageBox.Show(languages.CurrentLanguage.ProgramItems.Program.MessageBoxes.ErrorLoadingTheme,
-								languages.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.Global,
-								MessageBoxButtons.OK,
-								MessageBoxIcon.Information);
-							// The version is set again so callers see 2.0 even when the fallback
-							// skin was loaded.
 							this.dThemeVersion = 2.0;
 							Version = 2.0;
 
-							// The fallback always loads the "V1" folder. If that skin is broken as
-							// well, its ArgumentException escapes the constructor.
-							tpPref = new ThemePrefs_V2();
-							ThemeSerializer_V2.Deserialize(ref tpPref, Application.StartupPath + "\\Themes\\V1\\theme.xml");
+							ThemePrefs_V2 tpPref = new ThemePrefs_V2();
+							ThemeSerializer_V2.Deserialize(ref tpPref,
+									Application.StartupPath + "\\Themes\\" +
+									strCurrentTheme + "\\theme.xml");
 
-							ReturnThemeV2("V1", ref tpPref);
+							try
+							{
+								// A missing image file surfaces as ArgumentException from the Bitmap
+								// constructor. That exception triggers the fallback below. Other
+								// exception types are not caught here.
+								ReturnThemeV2(strCurrentTheme, ref tpPref);
+							}
+							catch(System.ArgumentException)
+							{
+								MessageBox.Show(languages.CurrentLanguage.ProgramItems.Program.MessageBoxes.ErrorLoadingTheme,
+									languages.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.Global,
+									MessageBoxButtons.OK,
+									MessageBoxIcon.Information);
+								// The version is set again so callers see 2.0 even when the fallback
+								// skin was loaded.
+								this.dThemeVersion = 2.0;
+								Version = 2.0;
+
+								// The fallback always loads the "V1" folder. If that skin is broken as
+								// well, its ArgumentException escapes the constructor.
+								tpPref = new ThemePrefs_V2();
+								ThemeSerializer_V2.Deserialize(ref tpPref, Application.StartupPath + "\\Themes\\V1\\theme.xml");
+
+								ReturnThemeV2("V1", ref tpPref);
+							}
+
+							// Stop scanning after the first Theme element so the file is applied only
+							// once.
+							break;
 						}
-
-						// Stop scanning after the first Theme element so the file is applied only
-						// once.
-						break;
-					}
-					else
-					{
-						MessageBox.Show(languages.CurrentLanguage.ProgramItems.Program.MessageBoxes.ThemerNotSupported,
-										languages.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.Global,
-							MessageBoxButtons.OK, MessageBoxIcon.Information);
-						reader.Close();
-						break;
+						else
+						{
+							MessageBox.Show(languages.CurrentLanguage.ProgramItems.Program.MessageBoxes.ThemerNotSupported,
+											languages.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.Global,
+								MessageBoxButtons.OK, MessageBoxIcon.Information);
+							reader.Close();
+							break;
+						}
 					}
 				}
 			}
-
-			reader.Close();
+			finally
+			{
+				reader.Close();
+			}
 		}
 		#endregion
 
@@ -363,8 +368,14 @@ namespace QuaviLor.Dashboard.Themer
 			XmlTextReader xReader = new XmlTextReader(sReader);
 			xReader.XmlResolver = null;
 
-			tpPrefs = (ThemePrefs_V2)sSerializer.Deserialize(xReader);
-			sReader.Close();
+			try
+			{
+				tpPrefs = (ThemePrefs_V2)sSerializer.Deserialize(xReader);
+			}
+			finally
+			{
+				sReader.Close();
+			}
 		}
 	}
 	

@@ -28,11 +28,17 @@ namespace QuaviLor.Dashboard.Themer
             xrsSettings.DtdProcessing = System.Xml.DtdProcessing.Ignore;
             xrsSettings.XmlResolver = null;
             System.Xml.XmlReader xrReader = System.Xml.XmlReader.Create(srStream, xrsSettings);
-            // Malformed XML or an unexpected root throws InvalidOperationException, leaving both
-            // reader and stream unclosed.
-            tpPrefs = ((ThemePrefs_V1)(xsSerializer.Deserialize(xrReader)));
-            xrReader.Close();
-            srStream.Close();
+            // Malformed XML or an unexpected root throws InvalidOperationException; reader and
+            // stream are closed either way.
+            try
+            {
+                tpPrefs = ((ThemePrefs_V1)(xsSerializer.Deserialize(xrReader)));
+            }
+            finally
+            {
+                xrReader.Close();
+                srStream.Close();
+            }
         }
     }
 }
