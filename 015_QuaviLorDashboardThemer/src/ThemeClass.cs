@@ -188,6 +188,10 @@ namespace QuaviLor.Dashboard.Themer
 								this.dThemeVersion = 2.0;
 								Version = 2.0;
 
+								// The images the broken skin loaded before it failed are released first.
+								foreach (Bitmap bmpLoaded in new Bitmap[] { bmpMainBackground, bmpComponentBackground, bmpComponentTitleBar, bmpButtons, bmpSystemButtons, bmpBackgroundImage })
+									if (bmpLoaded != null) bmpLoaded.Dispose();
+
 								// The fallback always loads the "V1" folder. If that skin is broken as
 								// well, its ArgumentException escapes the constructor.
 								tpPref = new ThemePrefs_V2();
