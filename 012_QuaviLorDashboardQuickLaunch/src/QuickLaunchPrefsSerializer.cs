@@ -52,14 +52,10 @@ namespace QuaviLor.Dashboard.QuickLaunch
             // of object that is being deserialized.
             XmlSerializer mySerializer = new XmlSerializer(typeof(QuickLaunchPrefs));
 
-            // To read the file, create a StreamReader.
-            StreamReader myFileStream = new StreamReader(strDllPath);
-
-            // Call the Deserialize method and cast to the object type.
-            pcPrefs = ((QuickLaunchPrefs)(mySerializer.Deserialize(myFileStream)));
-
-            // Cleanup by closing the stream.
-            myFileStream.Close();
+            // To read the file, create a StreamReader, closed by using even when Deserialize
+            // throws, and call the Deserialize method and cast to the object type.
+            using (StreamReader myFileStream = new StreamReader(strDllPath))
+                pcPrefs = ((QuickLaunchPrefs)(mySerializer.Deserialize(myFileStream)));
         }
 	}
 }

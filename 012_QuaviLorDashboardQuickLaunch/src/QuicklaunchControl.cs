@@ -25,7 +25,7 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
 		/// <summary>
 		/// All four arrays are filled in pairs by index in InitializeControl; index i here always
-		/// refers to pcPrefs.Shortcut[i], so more than 50 shortcuts would run past these arrays.
+		/// refers to pcPrefs.Shortcut[i], so the layout stops at the arrays' 50 slots.
 		/// </summary>
 		private SNPButton[] launchButton		= new SNPButton[50];
 		private PictureBox[] launchImage		= new PictureBox[50];
@@ -344,9 +344,9 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
 			try
 			{
-				numShortcuts = pcPrefs.Shortcut.Length;
+				numShortcuts = Math.Min(pcPrefs.Shortcut.Length, 50);
 
-				for( int i=0; i<pcPrefs.Shortcut.Length; i++ )
+				for( int i=0; i<numShortcuts; i++ )
 				{
 					// for the time being we will use the gif provided when they have a default folder;
 			
@@ -417,9 +417,9 @@ namespace QuaviLor.Dashboard.QuickLaunch
 			int numShortcuts = 0;
 			try
 			{
-				numShortcuts = pcPrefs.Shortcut.Length;
+				numShortcuts = Math.Min(pcPrefs.Shortcut.Length, 50);
 
-				for( int i=0; i<pcPrefs.Shortcut.Length; i++ )
+				for( int i=0; i<numShortcuts; i++ )
 				{
 					// for the time being we will use the gif provided when they have a default folder;
 			
@@ -516,10 +516,10 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
 		private void QuickLaunchControl_DragDrop( object sender, DragEventArgs e )
 		{
-			// "FileNameW" is the Unicode file-list format Explorer puts on a drag.
-			if( e.Data.GetDataPresent( @"FileNameW" ) )
+			// FileDrop lists every file and folder of the drag; "FileNameW" holds only the first.
+			if( e.Data.GetDataPresent( DataFormats.FileDrop ) )
 			{
-				string[] strFilesDropped = (string[])e.Data.GetData( @"FileNameW" );
+				string[] strFilesDropped = (string[])e.Data.GetData( DataFormats.FileDrop );
 
 				try
 				{

@@ -155,16 +155,25 @@ public class QuickLaunchTests : IDisposable
 		var c = Load();
 		string file = Make(Work, "tool.sh"), dir = Directory.CreateDirectory(Path.Combine(Work, "dir")).FullName;
 		OnDialog("NewNameForm", f => { f.Controls["txtName"].Text = "Mine"; Click(f, "btnOK"); });
-		Raise(c, "OnDragDrop", new DragEventArgs(new DataObject("FileNameW", new[] { file }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All));
+		Raise(c, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All));
 		string seen = null;
 		CloseMessage(m => seen = m, DialogResult.No);
-		Raise(c, "OnDragDrop", new DragEventArgs(new DataObject("FileNameW", new[] { file, dir }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All));
+		Raise(c, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file, dir }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All));
 
 		Assert.NotNull(seen);
 		var s = Saved().Shortcut;
 		Assert.Equal(new[] { "Mine", file, dir }, s.Select(x => x.Name));
 		Assert.Equal(new[] { file, file, "DefaultFolderIcon" }, s.Select(x => x.Icon));
 		Assert.Equal(21 + 3 * 19, c.Height);
+	}
+
+	[Fact]
+	public void MoreThanFiftyShortcutsFillTheFiftySlots()
+	{
+		Save(Enumerable.Range(0, 51).Select(i => Shortcut("S" + i, "x")).ToArray());
+		var c = Load();
+		Assert.Equal(21 + 50 * 19, c.Height);
+		Assert.Equal("     S49", Slot(c, 49).Text);
 	}
 
 	[Fact]
