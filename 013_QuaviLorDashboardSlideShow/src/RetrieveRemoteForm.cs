@@ -117,6 +117,7 @@ namespace QuaviLor.Dashboard.SlideShow {
 									pcPrefs.Images.RemoveImage(s);
 								}
 							}
+							wClient.Dispose();
 						}
 					}
 				}

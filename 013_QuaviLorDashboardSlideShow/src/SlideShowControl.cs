@@ -280,11 +280,11 @@ namespace QuaviLor.Dashboard.SlideShow {
 		/// images, grouped by type: bmp, gif, jpg, jpeg, png.
 		/// </summary>
 		private void FirstRunCode() {
-			string[] sImagesBMP;
-			string[] sImagesGIF;
-			string[] sImagesJPG;
-			string[] sImagesJPEG;
-			string[] sImagesPNG;
+			string[] sImagesBMP = null;
+			string[] sImagesGIF = null;
+			string[] sImagesJPG = null;
+			string[] sImagesJPEG = null;
+			string[] sImagesPNG = null;
 			
 			XmlTextWriter MyWriter = new XmlTextWriter(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Dashboard\ComponentPrefs\Slide Show.xml", System.Text.Encoding.UTF8);
 			MyWriter.Formatting = System.Xml.Formatting.Indented;
@@ -302,11 +302,14 @@ namespace QuaviLor.Dashboard.SlideShow {
 					new Utility.BrowseForFolder.BrowseForFolderClass();
 				strTemp = objBrowseFD.BrowseForFolder("Choose a directory of images to display");
 			}
-			sImagesBMP = Directory.GetFiles(strTemp, "*.bmp");
-			sImagesGIF = Directory.GetFiles(strTemp, "*.gif");
-			sImagesJPG = Directory.GetFiles(strTemp, "*.jpg");
-			sImagesJPEG = Directory.GetFiles(strTemp, "*.jpeg");
-			sImagesPNG = Directory.GetFiles(strTemp, "*.png");
+			// A cancelled chooser gives "": no folder is listed and the null arrays write no images.
+			if (strTemp != "") {
+				sImagesBMP = Directory.GetFiles(strTemp, "*.bmp");
+				sImagesGIF = Directory.GetFiles(strTemp, "*.gif");
+				sImagesJPG = Directory.GetFiles(strTemp, "*.jpg");
+				sImagesJPEG = Directory.GetFiles(strTemp, "*.jpeg");
+				sImagesPNG = Directory.GetFiles(strTemp, "*.png");
+			}
 			try {
 				foreach (string sResult in sImagesBMP) {
 					MyWriter.WriteStartElement("ImageURI");
@@ -400,8 +403,12 @@ namespace QuaviLor.Dashboard.SlideShow {
 					nCurrentImage += this.pcPrefs.Images.ImageURI.Length;
 				}
 				if (this.pcPrefs.Images.ImageURI[nCurrentImage].IndexOf("http://") == -1) {
-					// Use the registered local path for this image
-					this.bmpCurrent = new Bitmap(this.pcPrefs.Images.ImageURI[nCurrentImage].Replace('\\', Path.DirectorySeparatorChar));
+					// Use the registered local path for this image; a deleted or unreadable file
+					// leaves bmpCurrent null, as a missing cache file does below.
+					try {
+						this.bmpCurrent = new Bitmap(this.pcPrefs.Images.ImageURI[nCurrentImage].Replace('\\', Path.DirectorySeparatorChar));
+					}
+					catch (ArgumentException){}
 				}
 				else {
 					string test1 = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
@@ -437,6 +444,10 @@ namespace QuaviLor.Dashboard.SlideShow {
 		/// the URL.
 		/// </summary>
 		private void pictureBox1_DoubleClick(object sender, System.EventArgs e) {
+			// An empty list or an image that could not be read leaves the box empty: nothing to
+			// open.
+			if (pictureBox1.Image == null)
+				return;
 			// Just executing this without checking for the extension since it is variable
 			if (this.pcPrefs.Images.ImageURI[Convert.ToInt32(pictureBox1.Tag)].IndexOf("http://") == -1) {
 				Process proc = new Process();
@@ -480,6 +491,7 @@ namespace QuaviLor.Dashboard.SlideShow {
 				}
 			}
 			catch (NullReferenceException){}
+			wClient.Dispose();
 		}
 
 		private void pictureBox3_Click(object sender, System.EventArgs e) {

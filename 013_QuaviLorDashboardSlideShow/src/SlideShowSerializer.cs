@@ -30,15 +30,15 @@ namespace QuaviLor.Dashboard.SlideShow
 			// load.
 			StreamWriter s1 = new StreamWriter(Path.GetTempPath() + "slideshow.tmp");
 			//work around for unclear problem deserializing &. 
-			//Read the file in and drop the lines that contain &
+			//Read the file in and drop the lines that contain a bare & (one that starts no entity)
 
 			string strTemp;
 			strTemp = r.ReadLine();
 			while ( strTemp != null)
 			{
-				// Any line holding an ampersand is dropped whole, so an entry with an escaped
-				// ampersand disappears from the loaded prefs.
-				if (strTemp.LastIndexOf('&') != -1)
+				// A bare ampersand makes the whole file unreadable, so only its line is dropped; an
+				// escaped one such as "&amp;" is kept.
+				if (System.Text.RegularExpressions.Regex.IsMatch(strTemp, "&(?!(amp|lt|gt|quot|apos|#[0-9]+|#x[0-9a-fA-F]+);)"))
 				{
 				}	//end if
 				else
@@ -51,18 +51,13 @@ namespace QuaviLor.Dashboard.SlideShow
 
 			// close r & s1
 			r.Close();
-			// Both streams must be closed before the copy, or the file is still open and the
-			// overwrite fails.
+			// s1 must be closed before its copy is read, or lines still buffered are missing.
 			s1.Close();
-			//copy the temp file into strPath...force it!
-			File.Copy(Path.GetTempPath() + "slideshow.tmp",strPath,true);
 
-			// now open up the real file
+			// now open up the filtered copy; the saved file is left as it is
 			System.Xml.Serialization.XmlSerializer x = new System.Xml.Serialization.XmlSerializer(typeof(SlideShowPrefs));
-			// The filtered copy replaces the saved file, so dropped lines are lost from disk too.
-			StreamReader r1 = new StreamReader(strPath);
-			pcPrefs = (SlideShowPrefs)x.Deserialize(r1);
-			r1.Close();
+			using (StreamReader r1 = new StreamReader(Path.GetTempPath() + "slideshow.tmp"))
+				pcPrefs = (SlideShowPrefs)x.Deserialize(r1);
 		}
 	}
 }

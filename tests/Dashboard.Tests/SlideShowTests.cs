@@ -125,6 +125,31 @@ public class SlideShowTests : IDisposable
 	}
 
 	[Fact]
+	public void FirstLoadWithTheFolderChooserCancelledListsNothingAndRuns()
+	{
+		User("DialogForm", delegate (Form f)
+		{
+			foreach (Control c in f.Controls)
+				if (c.Text == "Cancel") { ((Button)c).PerformClick(); return; }
+		});
+		Load();
+		Assert.Null(Listed());
+		Assert.True(Rotation.Enabled);
+	}
+
+	[Fact]
+	public void ADeletedImageShowsNothingAndTheRotationMovesOn()
+	{
+		Prefs(Picture(Dir + "1.png", 10), Picture(Dir + "2.png", 20), Picture(Dir + "3.png", 30));
+		Load();
+		File.Delete(Dir + "2.png");
+		Call("timer1_Tick");
+		Assert.Equal(0, Shown());
+		Call("timer1_Tick");
+		Assert.Equal(30, Shown());
+	}
+
+	[Fact]
 	public void NextPreviousAndRotationWrapAtBothEnds()
 	{
 		Prefs(Picture(Dir + "1.png", 10), Picture(Dir + "2.png", 20), Picture(Dir + "3.png", 30));
@@ -245,7 +270,7 @@ public class SlideShowTests : IDisposable
 	}
 
 	[Fact]
-	public void SerializerDropsLinesWithAnAmpersandOnLoadAndOnDisk()
+	public void SerializerKeepsEscapedAmpersandsAndSkipsABareOneWithoutRewritingTheFile()
 	{
 		Directory.CreateDirectory(Cfg);
 		SlideShowPrefs prefs = new SlideShowPrefs();
@@ -254,7 +279,10 @@ public class SlideShowTests : IDisposable
 		SlideShowSerializer.Serialize(ref prefs);
 		SlideShowPrefs loaded = new SlideShowPrefs();
 		SlideShowSerializer.Deserialize(ref loaded);
+		Assert.Equal(new string[] { "/p/Tom & Jerry.png", "/p/b.png" }, loaded.Images.ImageURI);
+		Prefs("/p/a&b.png", "/p/b.png");
+		SlideShowSerializer.Deserialize(ref loaded);
 		Assert.Equal(new string[] { "/p/b.png" }, loaded.Images.ImageURI);
-		Assert.DoesNotContain("Jerry", File.ReadAllText(Cfg + "Slide Show.xml"));
+		Assert.Contains("a&b", File.ReadAllText(Cfg + "Slide Show.xml"));
 	}
 }
