@@ -122,9 +122,9 @@ namespace ***NAMESPACE***
 			}
 			catch(System.Net.WebException)
 			{
-				NewsLabels[0].Text = "Download Error";
+				this.Invoke(new SetNewsTextDelegate(SetNewsText), new Object[]{"Download Error", "", 0});
 				for(int i=1; i<6; i++)
-				{ NewsLabels[i].Text = "";}
+				{ this.Invoke(new SetNewsTextDelegate(SetNewsText), new Object[]{"", "", i});}
 				return;
 			}
 			RDFNewsFeed thisRSS = new RDFNewsFeed();
@@ -134,15 +134,15 @@ namespace ***NAMESPACE***
 			}
 			catch(Exception)
 			{
-				NewsLabels[0].Text = "Read Error";
+				this.Invoke(new SetNewsTextDelegate(SetNewsText), new Object[]{"Read Error", "", 0});
 				for(int i=1; i<6; i++)
-				{ NewsLabels[i].Text = "";}
+				{ this.Invoke(new SetNewsTextDelegate(SetNewsText), new Object[]{"", "", i});}
 				return;
 			}
 			for(int i=0; i<6; i++)
 			{
 				if(thisRSS.Items == null || i >= thisRSS.Items.Length)
-					break;
+				{ this.Invoke(new SetNewsTextDelegate(SetNewsText), new Object[]{"", "", i}); continue; }
 				this.Invoke(new SetNewsTextDelegate(SetNewsText),
 					new Object[]{thisRSS.Items[i].Title, thisRSS.Items[i].URL, i});
 			}
@@ -158,7 +158,7 @@ namespace ***NAMESPACE***
 		private void NewsLabelClick(object sender, System.EventArgs e)
 		{
 			Uri storyUri;
-			if(!Uri.TryCreate((((LinkLabel)sender).Tag).ToString(), UriKind.Absolute, out storyUri))
+			if(!Uri.TryCreate(Convert.ToString(((LinkLabel)sender).Tag), UriKind.Absolute, out storyUri))
 				return;
 			System.Diagnostics.Process.Start(this.BrowserLocation,
 				"\"" + storyUri.AbsoluteUri + "\"");

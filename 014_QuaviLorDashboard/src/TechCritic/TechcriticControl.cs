@@ -152,9 +152,10 @@ namespace QuaviLor.Dashboard.TechCritic
 			}
 			catch(System.Net.WebException ew)
 			{
-				NewsLabels[0].Text = "Download Error";
+				// Through Invoke as below, since this may run on a worker thread.
+				this.Invoke(new SetNewsTextDelegate(SetNewsText), new object[]{"Download Error", "", 0});
 				for(int i=1; i<6; i++)
-				{ NewsLabels[i].Text = "";}
+				{ this.Invoke(new SetNewsTextDelegate(SetNewsText), new object[]{"", "", i});}
 				return;
 			}
 			RDFNewsFeed thisRSS = new RDFNewsFeed();
@@ -164,17 +165,17 @@ namespace QuaviLor.Dashboard.TechCritic
 			}
 			catch(Exception ex)
 			{
-				NewsLabels[0].Text = "Read Error";
+				this.Invoke(new SetNewsTextDelegate(SetNewsText), new object[]{"Read Error", "", 0});
 				for(int i=1; i<6; i++)
-				{ NewsLabels[i].Text = "";}
+				{ this.Invoke(new SetNewsTextDelegate(SetNewsText), new object[]{"", "", i});}
 				return;
 			}
 			for(int i=0; i<6; i++)
 			{
-				// With fewer than six items, the remaining labels keep their earlier text and
-				// links.
+				// With fewer than six items, the remaining labels are emptied of their earlier text
+				// and links.
 				if(thisRSS.Items == null || i >= thisRSS.Items.Length)
-					break;
+				{ this.Invoke(new SetNewsTextDelegate(SetNewsText), new object[]{"", "", i}); continue; }
 				object[] pList;
 				SetNewsTextDelegate setNewsText;
 				pList  = new Object[]{thisRSS.Items[i].Title,
@@ -207,8 +208,8 @@ namespace QuaviLor.Dashboard.TechCritic
 		private void NewsLabelClick(object sender, System.EventArgs e)
 		{
 			Uri storyUri;
-			// Only absolute URIs are opened; any other Tag text is ignored.
-			if(!Uri.TryCreate((((LinkLabel)sender).Tag).ToString(), UriKind.Absolute, out storyUri))
+			// Only absolute URIs are opened; any other Tag text, or none, is ignored.
+			if(!Uri.TryCreate(Convert.ToString(((LinkLabel)sender).Tag), UriKind.Absolute, out storyUri))
 				return;
 			// Quoted so the URL reaches the browser as one argument.
 			System.Diagnostics.Process.Start(this.BrowserLocation,
