@@ -466,6 +466,9 @@ namespace QuaviLor.Dashboard.Components
                 else
                     e.Graphics.DrawImage(v2bmpMinimizeButton, 4, 2, 13, 13);
             }
+            g.Dispose();
+            brushText.Dispose();
+            pen.Dispose();
 		}
 
         /// <summary>

@@ -67,6 +67,8 @@ namespace QuaviLor.Dashboard.Components
             {
                 if(components != null)
                     components.Dispose();
+                if(bmpClose != null)
+                    bmpClose.Dispose();
             }
             base.Dispose( disposing );
         }
@@ -79,11 +81,15 @@ namespace QuaviLor.Dashboard.Components
                 nParentLeft = Location.X;
                 bDoSlide = false;
             }
+            else
+                bDoSlide = true;
             fadeInTimer.Enabled = true;
         }
 
         protected void StartFadeOut()
         {
+            // A fade-in still running would undo the fade-out's steps.
+            fadeInTimer.Enabled = false;
             PrefsClass mainPrefs = new PrefsClass();
             PrefsSerializer.Deserialize(ref mainPrefs);
             // With fading disabled, the form closes at once instead of fading out.
@@ -197,6 +203,10 @@ namespace QuaviLor.Dashboard.Components
             catch (System.NullReferenceException)
             {
             }
+            pebBlack.Dispose();
+            brushBlue1.Dispose();
+            fonDashboardFont.Dispose();
+            brushTextColor.Dispose();
         }
 
         private void ComponentForm_MouseDown(object sender, MouseEventArgs e)

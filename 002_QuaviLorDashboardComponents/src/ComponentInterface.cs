@@ -338,14 +338,13 @@ namespace QuaviLor.Dashboard.Components
         {
             get
             {
-                // Only the newer interface is read. An object implementing only the older one
-                // always yields White here, even though the older interface declares a getter for
-                // this colour.
                 try { return ((IComponentInterface_1_1_518_942)oCast).ComponentTextColor; }
                 catch (InvalidCastException ep) { }
 
-                // White is returned both for older-only objects and for objects with neither
-                // interface.
+                try { return ((IComponentInterface_1_0_439_728)oCast).ComponentTextColor; }
+                catch (InvalidCastException ep) { }
+
+                // White is returned for objects with neither interface.
                 return Color.White;
             }
             set

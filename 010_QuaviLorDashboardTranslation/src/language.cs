@@ -57,13 +57,10 @@ namespace QuaviLor.Dashboard.Translation
 			// Building an XmlSerializer for a type generates a serialization assembly at run time,
 			// so this costs noticeably more on the first call than on later ones.
 			XmlSerializer x = new XmlSerializer(typeof(Language));
-			// If Deserialize throws, Close below is never reached and the file stays open until
-			// the reader is finalized.
-			StreamReader outFile = new StreamReader(outFileName);
 			// Elements absent from the file leave their fields null rather than failing, so every
 			// string read from the result may be null when a translation is incomplete.
-			theLang = (Language)x.Deserialize(outFile);
-			outFile.Close();
+			using (StreamReader outFile = new StreamReader(outFileName))
+				theLang = (Language)x.Deserialize(outFile);
 		}
 	}
 
