@@ -670,6 +670,21 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		bar.ApplicationExit();
 	}
 
+	[Fact]
+	public void PreferencesFromAComponentReorderWithoutLeavingTheOldComponentsOnTheBar()
+	{
+		Prefs(0, "Probe", "Probe 2");
+		MainForm bar = Bar();
+		object[] old = Components(bar);
+		Script(() => { All(Open<PrefsForm>()).OfType<ListBox>().First().SelectedIndex = 0; return Click(Open<PrefsForm>(), "Move Down"); },
+			() => Click(Open<PrefsForm>(), "OK"));
+		bar.InvokePreferences();
+		Assert.Equal(new[] { "Probe 2", "Probe" }, Names(Saved()));
+		Assert.Equal(2, bar.Controls.OfType<Probe>().Count());
+		Assert.All(old, c => Assert.True(((Control)c).IsDisposed));
+		bar.ApplicationExit();
+	}
+
 	// ---- rules ----
 
 	[Fact]

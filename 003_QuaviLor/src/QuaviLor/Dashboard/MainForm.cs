@@ -426,6 +426,11 @@ namespace QuaviLor.Dashboard
 			{
 				Installer.FirstRun.CreatePrefsFileOnly();
 			}
+			// A later run (after Preferences or message 1024) makes every component anew, so the
+			// old ones leave the form first.
+			if (tpObject != null)
+				for (i = 0; i < tpObject.Length; i++)
+					if (tpObject[i] != null) new IComponentInterface(tpObject[i]).Dispose();
 
 			// A missing group or feature list throws NullReferenceException here. In that case no
 			// components are loaded.
