@@ -685,6 +685,17 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		bar.ApplicationExit();
 	}
 
+	[Fact]
+	public void CancelledPreferencesGiveAutoHideBack()
+	{
+		Prefs(0, "TC");
+		MainForm bar = Bar();
+		Script(() => Click(Open<PrefsForm>(), "Cancel"));
+		Menu(bar, "Program Preferences").PerformClick();
+		Assert.True(Get<bool>(bar, "bAllowAutoHide"));
+		bar.ApplicationExit();
+	}
+
 	// ---- rules ----
 
 	[Fact]

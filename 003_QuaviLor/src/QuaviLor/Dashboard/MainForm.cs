@@ -1030,7 +1030,8 @@ namespace QuaviLor.Dashboard
 					GC.Collect();
 				}
 			}
-			else { PrefsSerializer.Deserialize(ref pcPrefs); }
+			else { bAllowAutoHide = true; PrefsSerializer.Deserialize(ref pcPrefs); }
+			pf.Dispose();
 		}
 
 		private void menuItem16_Click(object sender, System.EventArgs e)
