@@ -720,6 +720,22 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		Assert.Equal("English", Saved().pnPrefs.Language);
 	}
 
+	[Fact]
+	public void RepairAndFirstRunFilesCreateAMissingRegistryKey()
+	{
+		Prefs(0, "TC");
+		Registry.CurrentUser.DeleteSubKeyTree(Key, false);
+		List<string> said = new List<string>();
+		Script(() => Answer("Yes", said), () => Answer("OK", said));
+		Main("/repair");
+		Assert.Equal("true", Registry.CurrentUser.OpenSubKey(Key).GetValue("FirstRun"));
+
+		Registry.CurrentUser.DeleteSubKeyTree(Key, false);
+		File.Delete(PrefsTests.Dir + "prefs.xml");
+		Assert.True(QuaviLor.Dashboard.Installer.FirstRun.CreateFirstRunFiles());
+		Assert.Equal("false", Registry.CurrentUser.OpenSubKey(Key).GetValue("FirstRun"));
+	}
+
 	[Theory]
 	[InlineData("Start normally", "Headline 1")]
 	[InlineData("Start with all components suspended", "")]

@@ -44,8 +44,8 @@ namespace QuaviLor.Dashboard
                     // without opening any window.
                     if (RepairConfirm == DialogResult.Yes)
                     {
-                        //Open the registry at our application's keyspace.
-                        RegistryKey RegCreate = Registry.CurrentUser.OpenSubKey(@"Software\STOP Network Productions\Dashboard", true);
+                        //Open the registry at our application's keyspace, creating it if absent.
+                        RegistryKey RegCreate = Registry.CurrentUser.CreateSubKey(@"Software\STOP Network Productions\Dashboard");
                         //Sets the First Run value to true and closes the key.
                         RegCreate.SetValue("FirstRun", "true");
                         // FirstRun is stored as the string "true", which is what the normal start

@@ -92,9 +92,9 @@ namespace QuaviLor.Dashboard.Installer
 			{
 				Directory.CreateDirectory ( working );
 			}
-			// Opened writable so FirstRun can be reset; if the key is absent OpenSubKey returns
-			// null and the next line throws.
-			RegistryKey rk = Registry.CurrentUser.OpenSubKey("Software\\STOP Network Productions\\Dashboard", true);
+			// Opened writable so FirstRun can be reset; an absent key is created, and its missing
+			// FirstRun reads as null.
+			RegistryKey rk = Registry.CurrentUser.CreateSubKey("Software\\STOP Network Productions\\Dashboard");
 			string firstRun = (string)rk.GetValue("FirstRun");
 			// Non-short-circuit | evaluates both sides; the file is rewritten when it is missing
 			// or when the registry still flags FirstRun as "true", so an existing prefs file is
