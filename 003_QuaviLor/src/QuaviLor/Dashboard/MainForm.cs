@@ -237,6 +237,7 @@ namespace QuaviLor.Dashboard
 			// A nonzero nHandle means the previous run never reached MainForm_Closing, which
 			// resets it to 0, so that run ended abnormally. The user chooses: 0 loads normally, 1
 			// loads with every component suspended, 2 quits.
+			bool bLoadSuspended = false;
 			if (pcPrefs.nHandle!=0)
 			{
 				ErrorLastRunForm elf = new ErrorLastRunForm();
@@ -256,6 +257,7 @@ namespace QuaviLor.Dashboard
 						PrefsSerializer.Serialize(ref pcPrefs);
 						InitializeComponents(true);
 						menuItem1.Text="Resume All Components";
+						bLoadSuspended = true;
 						break;
 					case 2:
 						Application.Exit();
@@ -301,7 +303,7 @@ namespace QuaviLor.Dashboard
 			menuItem17.Text = currentLanguage.CurrentLanguage.ProgramItems.Program.Menu.Preferences;
 			menuItem18.Text = currentLanguage.CurrentLanguage.ProgramItems.Program.Menu.About;
 			menuItem20.Text = currentLanguage.CurrentLanguage.ProgramItems.Program.Menu.Exit;
-			if (pcPrefs.pnPrefs.bStartSuspended)
+			if (pcPrefs.pnPrefs.bStartSuspended || bLoadSuspended)
 				menuItem1.Text = currentLanguage.CurrentLanguage.ProgramItems.Program.Menu.ResumeComponent;
 			else
 				menuItem1.Text = currentLanguage.CurrentLanguage.ProgramItems.Program.Menu.SuspendComponent;
