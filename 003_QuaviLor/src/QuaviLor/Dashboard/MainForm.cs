@@ -1846,7 +1846,7 @@ namespace QuaviLor.Dashboard
 			// DoManage is only called on major version 5, every 10 s.
 			if (Environment.OSVersion.Version.Major == 5)
 			{
-				try { DoManage(Process.GetCurrentProcess().Handle); }
+				try { using (Process pCurrent = Process.GetCurrentProcess()) DoManage(pCurrent.Handle); }
 				catch (NullReferenceException) {}
 			}
 		}
