@@ -114,10 +114,10 @@ namespace QuaviLor.Dashboard
                     }
                 }
             }
-            catch (Exception)
+            catch (IndexOutOfRangeException)
             {
                 // A normal start with no arguments reaches here because args[0] throws
-                // IndexOutOfRangeException, as does any failure inside a switch branch.
+                // IndexOutOfRangeException; a failure inside a switch branch is not caught here.
                 bool FirstRunOpenKey = false;
                 string FirstRunValue;
                 try
