@@ -670,6 +670,32 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		bar.ApplicationExit();
 	}
 
+	[Fact]
+	public void PreferencesFromAComponentReorderWithoutLeavingTheOldComponentsOnTheBar()
+	{
+		Prefs(0, "Probe", "Probe 2");
+		MainForm bar = Bar();
+		object[] old = Components(bar);
+		Script(() => { All(Open<PrefsForm>()).OfType<ListBox>().First().SelectedIndex = 0; return Click(Open<PrefsForm>(), "Move Down"); },
+			() => Click(Open<PrefsForm>(), "OK"));
+		bar.InvokePreferences();
+		Assert.Equal(new[] { "Probe 2", "Probe" }, Names(Saved()));
+		Assert.Equal(2, bar.Controls.OfType<Probe>().Count());
+		Assert.All(old, c => Assert.True(((Control)c).IsDisposed));
+		bar.ApplicationExit();
+	}
+
+	[Fact]
+	public void CancelledPreferencesGiveAutoHideBack()
+	{
+		Prefs(0, "TC");
+		MainForm bar = Bar();
+		Script(() => Click(Open<PrefsForm>(), "Cancel"));
+		Menu(bar, "Program Preferences").PerformClick();
+		Assert.True(Get<bool>(bar, "bAllowAutoHide"));
+		bar.ApplicationExit();
+	}
+
 	// ---- rules ----
 
 	[Fact]
@@ -692,6 +718,22 @@ public class DashboardTests : IClassFixture<ServerFixture>
 		finally { File.Delete(copy); }
 		QuaviLor.Dashboard.Installer.FirstRun.CreatePrefsFileOnly();
 		Assert.Equal("English", Saved().pnPrefs.Language);
+	}
+
+	[Fact]
+	public void RepairAndFirstRunFilesCreateAMissingRegistryKey()
+	{
+		Prefs(0, "TC");
+		Registry.CurrentUser.DeleteSubKeyTree(Key, false);
+		List<string> said = new List<string>();
+		Script(() => Answer("Yes", said), () => Answer("OK", said));
+		Main("/repair");
+		Assert.Equal("true", Registry.CurrentUser.OpenSubKey(Key).GetValue("FirstRun"));
+
+		Registry.CurrentUser.DeleteSubKeyTree(Key, false);
+		File.Delete(PrefsTests.Dir + "prefs.xml");
+		Assert.True(QuaviLor.Dashboard.Installer.FirstRun.CreateFirstRunFiles());
+		Assert.Equal("false", Registry.CurrentUser.OpenSubKey(Key).GetValue("FirstRun"));
 	}
 
 	[Theory]

@@ -237,6 +237,7 @@ namespace QuaviLor.Dashboard
 			// A nonzero nHandle means the previous run never reached MainForm_Closing, which
 			// resets it to 0, so that run ended abnormally. The user chooses: 0 loads normally, 1
 			// loads with every component suspended, 2 quits.
+			bool bLoadSuspended = false;
 			if (pcPrefs.nHandle!=0)
 			{
 				ErrorLastRunForm elf = new ErrorLastRunForm();
@@ -256,6 +257,7 @@ namespace QuaviLor.Dashboard
 						PrefsSerializer.Serialize(ref pcPrefs);
 						InitializeComponents(true);
 						menuItem1.Text="Resume All Components";
+						bLoadSuspended = true;
 						break;
 					case 2:
 						Application.Exit();
@@ -301,7 +303,7 @@ namespace QuaviLor.Dashboard
 			menuItem17.Text = currentLanguage.CurrentLanguage.ProgramItems.Program.Menu.Preferences;
 			menuItem18.Text = currentLanguage.CurrentLanguage.ProgramItems.Program.Menu.About;
 			menuItem20.Text = currentLanguage.CurrentLanguage.ProgramItems.Program.Menu.Exit;
-			if (pcPrefs.pnPrefs.bStartSuspended)
+			if (pcPrefs.pnPrefs.bStartSuspended || bLoadSuspended)
 				menuItem1.Text = currentLanguage.CurrentLanguage.ProgramItems.Program.Menu.ResumeComponent;
 			else
 				menuItem1.Text = currentLanguage.CurrentLanguage.ProgramItems.Program.Menu.SuspendComponent;
@@ -426,6 +428,11 @@ namespace QuaviLor.Dashboard
 			{
 				Installer.FirstRun.CreatePrefsFileOnly();
 			}
+			// A later run (after Preferences or message 1024) makes every component anew, so the
+			// old ones leave the form first.
+			if (tpObject != null)
+				for (i = 0; i < tpObject.Length; i++)
+					if (tpObject[i] != null) new IComponentInterface(tpObject[i]).Dispose();
 
 			// A missing group or feature list throws NullReferenceException here. In that case no
 			// components are loaded.
@@ -1025,7 +1032,8 @@ namespace QuaviLor.Dashboard
 					GC.Collect();
 				}
 			}
-			else { PrefsSerializer.Deserialize(ref pcPrefs); }
+			else { bAllowAutoHide = true; PrefsSerializer.Deserialize(ref pcPrefs); }
+			pf.Dispose();
 		}
 
 		private void menuItem16_Click(object sender, System.EventArgs e)
@@ -1838,7 +1846,7 @@ namespace QuaviLor.Dashboard
 			// DoManage is only called on major version 5, every 10 s.
 			if (Environment.OSVersion.Version.Major == 5)
 			{
-				try { DoManage(Process.GetCurrentProcess().Handle); }
+				try { using (Process pCurrent = Process.GetCurrentProcess()) DoManage(pCurrent.Handle); }
 				catch (NullReferenceException) {}
 			}
 		}
