@@ -686,12 +686,15 @@ public class DashboardTests : IClassFixture<ServerFixture>
 	}
 
 	[Fact]
-	public void CancelledPreferencesGiveAutoHideBack()
+	public void CancelledPreferencesAndTheUpdateCentreGiveAutoHideBack()
 	{
 		Prefs(0, "TC");
 		MainForm bar = Bar();
 		Script(() => Click(Open<PrefsForm>(), "Cancel"));
 		Menu(bar, "Program Preferences").PerformClick();
+		Assert.True(Get<bool>(bar, "bAllowAutoHide"));
+		Script(() => Close(Open("UpdateCentreForm")));
+		Menu(bar, "Update Centre").PerformClick();
 		Assert.True(Get<bool>(bar, "bAllowAutoHide"));
 		bar.ApplicationExit();
 	}

@@ -765,6 +765,7 @@ namespace QuaviLor.Dashboard
 			// The form closes (and so disposes) itself in its constructor when the list could
 			// not be had.
 			if (!ucfForm.IsDisposed) ucfForm.ShowDialog();
+			bAllowAutoHide = true;
 		}
 
 		public void AddNewAndRetag()
