@@ -78,9 +78,9 @@ namespace QuaviLor.Dashboard
 
 
         /// <summary>
-        /// Rewrites the file on disk before parsing: every "&amp;" becomes "AMPERSAND", so bare
-        /// ampersands in the file no longer break the XML parser. The rewritten text is copied over
-        /// the source file, so the change is permanent even if parsing later fails.
+        /// Parses a rewritten copy in the temp folder: every bare "&" (one that starts no entity)
+        /// becomes "AMPERSAND", so bare ampersands in the file no longer break the XML parser. The
+        /// feature file itself is left as it is.
         /// </summary>
         public static void Deserialize(ref Feature thisFeature, string strFeatureFile)
 		{
@@ -94,24 +94,20 @@ namespace QuaviLor.Dashboard
             strLine = reader.ReadLine();
             while(strLine != null)
             {
-				strLine = strLine.Replace("&amp;", "&");
-				strLine = strLine.Replace("&", "AMPERSAND");
+				strLine = System.Text.RegularExpressions.Regex.Replace(strLine, "&(?!(amp|lt|gt|quot|apos|#[0-9]+|#x[0-9a-fA-F]+);)", "AMPERSAND");
                 writer.WriteLine(strLine);
                 strLine = reader.ReadLine();
             }
             writer.Close();
             reader.Close();
-            System.IO.File.Copy(System.IO.Path.GetTempPath() + URI.GetFileName(strFeatureFile), strFeatureFile, true);
 
             XmlSerializer serializerXml = new XmlSerializer(typeof(Feature));
-            reader = new StreamReader(strFeatureFile);
-            // Replaces the caller's object entirely; any values set before the call are lost.
-            thisFeature = (Feature)serializerXml.Deserialize(reader);
-            reader.Close();
+            using (reader = new StreamReader(System.IO.Path.GetTempPath() + URI.GetFileName(strFeatureFile)))
+                // Replaces the caller's object entirely; any values set before the call are lost.
+                thisFeature = (Feature)serializerXml.Deserialize(reader);
 
-            // Only these four fields get "&" back; name, homepage, class name and the other
-            // locations keep the literal "AMPERSAND". A missing element leaves the field null, and
-            // the catch skips it.
+            // The text fields get "&" back. A missing element leaves the field null, and the catch
+            // skips it.
             try { thisFeature.strAssemblyLocation = thisFeature.strAssemblyLocation.Replace("AMPERSAND", "&"); }
             catch(System.NullReferenceException) {}
 
@@ -122,6 +118,21 @@ namespace QuaviLor.Dashboard
             catch(System.NullReferenceException) {}
 
             try { thisFeature.strDescription = thisFeature.strDescription.Replace("AMPERSAND", "&"); }
+            catch(System.NullReferenceException) {}
+
+            try { thisFeature.strName = thisFeature.strName.Replace("AMPERSAND", "&"); }
+            catch(System.NullReferenceException) {}
+
+            try { thisFeature.strHomepage = thisFeature.strHomepage.Replace("AMPERSAND", "&"); }
+            catch(System.NullReferenceException) {}
+
+            try { thisFeature.strClassName = thisFeature.strClassName.Replace("AMPERSAND", "&"); }
+            catch(System.NullReferenceException) {}
+
+            try { thisFeature.strPIMSXMLLocation = thisFeature.strPIMSXMLLocation.Replace("AMPERSAND", "&"); }
+            catch(System.NullReferenceException) {}
+
+            try { thisFeature.ctType.strLocation = thisFeature.ctType.strLocation.Replace("AMPERSAND", "&"); }
             catch(System.NullReferenceException) {}
                 
         }

@@ -120,8 +120,8 @@ namespace QuaviLor.Dashboard
 		{
 			System.Collections.ArrayList ifArray = new System.Collections.ArrayList();
             Feature RemovedFeature = new Feature();
-            // Reads the removed feature's description file, which also applies the ampersand
-            // rewrite to that file. A bad index throws here before the list changes.
+            // Reads the removed feature's description file. A bad index throws here before the
+            // list changes.
             FeatureSerializer.Deserialize(ref RemovedFeature, ifFeature[nIndex].strFile);
 			for(int index = 0; index < ifFeature.Length; index++)
 			{

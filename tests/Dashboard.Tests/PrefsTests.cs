@@ -60,16 +60,32 @@ public class PrefsTests
 	}
 
 	[Fact]
-	public void FeatureWithBareAmpersandsIsRewritten()
+	public void FeatureWithBareAmpersandsReadsBackAndStaysAsWritten()
 	{
 		// Written by hand as DashInstallPre writes them: a bare & is not XML.
 		string file = Features + "Bare Feature.xml";
-		File.WriteAllText(file, "<DashboardFeature name=\"R&D\"><Description>News & more</Description></DashboardFeature>");
+		string text = "<DashboardFeature name=\"R&D\"><Description>News & more</Description></DashboardFeature>";
+		File.WriteAllText(file, text);
 		Feature g = null;
 		FeatureSerializer.Deserialize(ref g, file);
 		Assert.Equal("News & more", g.strDescription);
-		Assert.Equal("RAMPERSANDD", g.strName);
-		Assert.DoesNotContain("&", File.ReadAllText(file));
+		Assert.Equal("R&D", g.strName);
+		Assert.Equal(text, File.ReadAllText(file));
+	}
+
+	[Fact]
+	public void FeatureWithEntitiesReadsBackAndStaysAsWritten()
+	{
+		string file = Features + "Entity Feature.xml";
+		Feature f = new Feature();
+		f.strName = "R&D";
+		f.strDescription = "<b>News</b>";
+		FeatureSerializer.Serialize(ref f, file);
+		string text = File.ReadAllText(file);
+		Feature g = null;
+		FeatureSerializer.Deserialize(ref g, file);
+		Assert.Equal(new[] { "R&D", "<b>News</b>" }, new[] { g.strName, g.strDescription });
+		Assert.Equal(text, File.ReadAllText(file));
 	}
 
 	static InstallGroup Group(params string[] names)
