@@ -82,17 +82,16 @@ namespace QuaviLor.Dashboard
 
 
 		/// <summary>
-		/// Keeps the non-null entries among the first 50 in order, drops the nulls, then appends
-		/// the new entry last. For example, 3 filled slots out of 50 give a new array of length 4.
-		/// Entries past index 49 are dropped.
+		/// Keeps the non-null entries in order, drops the nulls, then appends the new entry last.
+		/// For example, 3 filled slots out of 50 give a new array of length 4.
 		/// </summary>
 		public void AddFeature(int nHeight, string strXMLFile, string strTitle ,string strName, bool bClosed, bool bDocked)
 		{
 			InstalledFeature Feature = new InstalledFeature();
 			System.Collections.ArrayList ifArray = new System.Collections.ArrayList();
-			for (int index = 0; index < 50; index++)
+			for (int index = 0; this.ifFeature != null && index < this.ifFeature.Length; index++)
 			{
-				try { ifArray.Add(this.ifFeature[index]); }
+				try { if (this.ifFeature[index] != null) ifArray.Add(this.ifFeature[index]); }
 				catch(NullReferenceException) {}
                 catch(IndexOutOfRangeException) 
                 {

@@ -110,6 +110,20 @@ public class PrefsTests
 	}
 
 	[Fact]
+	public void AddFeatureKeepsEveryEntryAndNoEmptySlot()
+	{
+		// A new group starts with 50 empty slots.
+		InstallGroup g = new InstallGroup();
+		string names = "";
+		for (int i = 0; i < 52; i++)
+		{
+			g.AddFeature(100, i + ".xml", "F" + i, "F" + i, false, true);
+			names += ",F" + i;
+		}
+		Assert.Equal(names.Substring(1), Names(g));
+	}
+
+	[Fact]
 	public void InstallGroupAddsMovesAndRemoves()
 	{
 		InstallGroup g = Group("A", "B");
