@@ -50,7 +50,7 @@ namespace QuaviLor.Dashboard.Updater
 				{
 					try
 					{
-						wc.DownloadFile("http://updates.example/Dashboard1_1/" + Environment.Version.ToString() + "/" + uf.CurrentVersion.ProgramFiles.File[i].FileName, Application.StartupPath + "\\DBUpdate\\" + uf.CurrentVersion.ProgramFiles.File[i].FileName);
+						wc.DownloadFile("http://updates.example/Dashboard1_1/" + Environment.Version.ToString() + "/" + uf.CurrentVersion.ProgramFiles.File[i].FileName, Application.StartupPath + "\\DBUpdate\\" + URI.GetFileName(uf.CurrentVersion.ProgramFiles.File[i].FileName));
 						retVal = true;
 					}
 					catch(System.Net.WebException ) {}
@@ -61,13 +61,13 @@ namespace QuaviLor.Dashboard.Updater
 			strFolder += "\\assembly\\GAC";
 			for (int i=0; i<uf.CurrentVersion.Assemblies.Assembly.Length; i++)
 			{
-				string dir = strFolder + "\\" + uf.CurrentVersion.Assemblies.Assembly[i].Name + "\\" + uf.CurrentVersion.Assemblies.Assembly[i].Version + "__" + uf.CurrentVersion.Assemblies.Assembly[i].PublicKeyToken;
+				string dir = strFolder + "\\" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].Name) + "\\" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].Version) + "__" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].PublicKeyToken);
 				if (!Directory.Exists(dir))
 				{
 					Directory.CreateDirectory(dir);
 					try
 					{
-						wc.DownloadFile("http://updates.example/Dashboard1_1/" + uf.CurrentVersion.Assemblies.Assembly[i].Version + "/" + uf.CurrentVersion.Assemblies.Assembly[i].File, dir + "\\" + uf.CurrentVersion.Assemblies.Assembly[i].File);
+						wc.DownloadFile("http://updates.example/Dashboard1_1/" + uf.CurrentVersion.Assemblies.Assembly[i].Version + "/" + uf.CurrentVersion.Assemblies.Assembly[i].File, dir + "\\" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].File));
 					}
 					catch (System.Net.WebException)
 					{
