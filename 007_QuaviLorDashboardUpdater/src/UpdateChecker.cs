@@ -71,6 +71,7 @@ namespace QuaviLor.Dashboard.Updater
 					}
 					catch (System.Net.WebException)
 					{
+						Directory.Delete(dir, true);
 						continue;
 					}
 					StreamWriter writer = new StreamWriter(dir + "\\__AssemblyInfo__.ini");

@@ -563,6 +563,22 @@ public class DashboardTests : IClassFixture<ServerFixture>
 	}
 
 	[Fact]
+	public void UpdateCheckTriesAgainForAnAssemblyThatFailedToDownload()
+	{
+		string dir = "/assembly/GAC/Extra/1.0__00", dll = "updates.example/Dashboard1_1/1.0/Extra.dll";
+		bool gac = Directory.Exists("/assembly");
+		Prefs(0);
+		QuaviLor.Dashboard.Updater.UpdateChecker.CheckForUpdates();
+		srv.Serve(dll, "extra");
+		QuaviLor.Dashboard.Updater.UpdateChecker.CheckForUpdates();
+		File.Delete(srv.Root + "/" + dll);
+		File.Delete(Application.StartupPath + "/DBUpdate/dbstart.exe");
+		bool got = File.Exists(dir + "/Extra.dll");
+		Directory.Delete(gac ? dir : "/assembly", true);
+		Assert.True(got);
+	}
+
+	[Fact]
 	public void UpdateCentreWithoutAListSaysSoAndNothingElseHappens()
 	{
 		File.Delete(srv.Root + "/www.updates.example/Components/Repository-1_1/currentversion.xml");
