@@ -37,11 +37,11 @@ namespace QuaviLor.Dashboard.Updater
 					{
 						update = true;
 					}
-					if (fv.FileMinorPart < uf.CurrentVersion.ProgramFiles.File[i].MinorVersion)
+					if (fv.FileMajorPart == uf.CurrentVersion.ProgramFiles.File[i].MajorVersion && fv.FileMinorPart < uf.CurrentVersion.ProgramFiles.File[i].MinorVersion)
 					{
 						update = true;
 					}
-					if (fv.FileBuildPart < uf.CurrentVersion.ProgramFiles.File[i].BuildVersion)
+					if (fv.FileMajorPart == uf.CurrentVersion.ProgramFiles.File[i].MajorVersion && fv.FileMinorPart == uf.CurrentVersion.ProgramFiles.File[i].MinorVersion && fv.FileBuildPart < uf.CurrentVersion.ProgramFiles.File[i].BuildVersion)
 					{
 						update = true;
 					}
