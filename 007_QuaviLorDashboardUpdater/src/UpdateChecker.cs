@@ -23,7 +23,7 @@ namespace QuaviLor.Dashboard.Updater
 				return false;
 			}
 			UpdateFile uf = new UpdateFile(Path.GetTempPath() + "currentversion.xml");
-			for (int i=0; i<uf.CurrentVersion.ProgramFiles.File.Length; i++)
+			for (int i=0; i<(uf.CurrentVersion.ProgramFiles?.File?.Length ?? 0); i++)
 			{
 				bool update = false;
 				if (!File.Exists(Application.StartupPath + "\\" + uf.CurrentVersion.ProgramFiles.File[i].FileName))
@@ -59,7 +59,7 @@ namespace QuaviLor.Dashboard.Updater
 			string strFolder = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
 			strFolder = URI.GetLastDirectory(strFolder);
 			strFolder += "\\assembly\\GAC";
-			for (int i=0; i<uf.CurrentVersion.Assemblies.Assembly.Length; i++)
+			for (int i=0; i<(uf.CurrentVersion.Assemblies?.Assembly?.Length ?? 0); i++)
 			{
 				string dir = strFolder + "\\" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].Name) + "\\" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].Version) + "__" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].PublicKeyToken);
 				if (!Directory.Exists(dir))

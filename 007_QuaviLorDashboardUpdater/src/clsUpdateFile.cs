@@ -111,17 +111,17 @@ public class UpdateFileSerializer
 		settings.XmlResolver = null;
 		XmlReader xmlReader = XmlReader.Create(myReader, settings);
 		// Deserialize the object
-		theFile = (UpdateFileClass) mySerializer.Deserialize(xmlReader);
+		using (myReader)
+			theFile = (UpdateFileClass) mySerializer.Deserialize(xmlReader);
 		xmlReader.Close();
-		myReader.Close();
-		for (int intCounter=0; intCounter<theFile.Components.Section.Length; intCounter++)
+		for (int intCounter=0; intCounter<(theFile.Components?.Section?.Length ?? 0); intCounter++)
 		{
-			for (int intCounter2=0; intCounter2<theFile.Components.Section[intCounter].Component.Length; intCounter2++)
+			for (int intCounter2=0; intCounter2<(theFile.Components.Section[intCounter].Component?.Length ?? 0); intCounter2++)
 			{
-				theFile.Components.Section[intCounter].Component[intCounter2].Description = theFile.Components.Section[intCounter].Component[intCounter2].Description.Replace('(', '<');
-				theFile.Components.Section[intCounter].Component[intCounter2].Description = theFile.Components.Section[intCounter].Component[intCounter2].Description.Replace(')', '>');
-				theFile.Components.Section[intCounter].Component[intCounter2].Name = theFile.Components.Section[intCounter].Component[intCounter2].Name.Replace('(', '<');
-				theFile.Components.Section[intCounter].Component[intCounter2].Name = theFile.Components.Section[intCounter].Component[intCounter2].Name.Replace(')', '>');
+				theFile.Components.Section[intCounter].Component[intCounter2].Description = theFile.Components.Section[intCounter].Component[intCounter2].Description?.Replace('(', '<');
+				theFile.Components.Section[intCounter].Component[intCounter2].Description = theFile.Components.Section[intCounter].Component[intCounter2].Description?.Replace(')', '>');
+				theFile.Components.Section[intCounter].Component[intCounter2].Name = theFile.Components.Section[intCounter].Component[intCounter2].Name?.Replace('(', '<');
+				theFile.Components.Section[intCounter].Component[intCounter2].Name = theFile.Components.Section[intCounter].Component[intCounter2].Name?.Replace(')', '>');
 			}
 		}
 	}
