@@ -116,10 +116,10 @@ namespace QuaviLor.Dashboard.Installer
 					// full scan per component.
 					if(IsComponentInstalled(m_dcUpdateFile.CurrentVersion.Components.Section[j].Component[i].File)==false)
 					{
-						// Pims and Name are placed inside single-quoted script strings within a
-						// double-quoted attribute, so they go through ScriptString rather than
-						// HtmlEncode.
-						sw.WriteLine("<p align=\"right\"><button id=\"" + WebUtility.HtmlEncode(m_dcUpdateFile.CurrentVersion.Components.Section[j].Component[i].Name) + "\" onClick=\"javascript:InstallComponent('"+ScriptString(m_dcUpdateFile.CurrentVersion.Components.Section[j].Component[i].Pims)+"','"+ScriptString(m_dcUpdateFile.CurrentVersion.Components.Section[j].Component[i].Name)+"');\">Install Now</button>");
+						// Pims is placed inside a single-quoted script string within a double-quoted
+						// attribute, so it goes through ScriptString rather than HtmlEncode. The
+						// button passes itself, for InstallComponent to replace.
+						sw.WriteLine("<p align=\"right\"><button id=\"" + WebUtility.HtmlEncode(m_dcUpdateFile.CurrentVersion.Components.Section[j].Component[i].Name) + "\" onClick=\"javascript:InstallComponent('"+ScriptString(m_dcUpdateFile.CurrentVersion.Components.Section[j].Component[i].Pims)+"',this);\">Install Now</button>");
 					}
 					else
 					{
