@@ -567,6 +567,8 @@ public class DashboardTests : IClassFixture<ServerFixture>
 	{
 		string dir = "/assembly/GAC/Extra/1.0__00", dll = "updates.example/Dashboard1_1/1.0/Extra.dll";
 		bool gac = Directory.Exists("/assembly");
+		// An empty folder that an earlier run left would stop the first check too.
+		if (Directory.Exists(dir)) Directory.Delete(dir, true);
 		Prefs(0);
 		QuaviLor.Dashboard.Updater.UpdateChecker.CheckForUpdates();
 		srv.Serve(dll, "extra");
