@@ -82,17 +82,16 @@ namespace QuaviLor.Dashboard
 
 
 		/// <summary>
-		/// Keeps the non-null entries among the first 50 in order, drops the nulls, then appends
-		/// the new entry last. For example, 3 filled slots out of 50 give a new array of length 4.
-		/// Entries past index 49 are dropped.
+		/// Keeps the non-null entries in order, drops the nulls, then appends the new entry last.
+		/// For example, 3 filled slots out of 50 give a new array of length 4.
 		/// </summary>
 		public void AddFeature(int nHeight, string strXMLFile, string strTitle ,string strName, bool bClosed, bool bDocked)
 		{
 			InstalledFeature Feature = new InstalledFeature();
 			System.Collections.ArrayList ifArray = new System.Collections.ArrayList();
-			for (int index = 0; index < 50; index++)
+			for (int index = 0; this.ifFeature != null && index < this.ifFeature.Length; index++)
 			{
-				try { ifArray.Add(this.ifFeature[index]); }
+				try { if (this.ifFeature[index] != null) ifArray.Add(this.ifFeature[index]); }
 				catch(NullReferenceException) {}
                 catch(IndexOutOfRangeException) 
                 {
@@ -120,8 +119,8 @@ namespace QuaviLor.Dashboard
 		{
 			System.Collections.ArrayList ifArray = new System.Collections.ArrayList();
             Feature RemovedFeature = new Feature();
-            // Reads the removed feature's description file, which also applies the ampersand
-            // rewrite to that file. A bad index throws here before the list changes.
+            // Reads the removed feature's description file. A bad index throws here before the
+            // list changes.
             FeatureSerializer.Deserialize(ref RemovedFeature, ifFeature[nIndex].strFile);
 			for(int index = 0; index < ifFeature.Length; index++)
 			{

@@ -23,7 +23,7 @@ namespace QuaviLor.Dashboard.Updater
 				return false;
 			}
 			UpdateFile uf = new UpdateFile(Path.GetTempPath() + "currentversion.xml");
-			for (int i=0; i<uf.CurrentVersion.ProgramFiles.File.Length; i++)
+			for (int i=0; i<(uf.CurrentVersion.ProgramFiles?.File?.Length ?? 0); i++)
 			{
 				bool update = false;
 				if (!File.Exists(Application.StartupPath + "\\" + uf.CurrentVersion.ProgramFiles.File[i].FileName))
@@ -37,11 +37,11 @@ namespace QuaviLor.Dashboard.Updater
 					{
 						update = true;
 					}
-					if (fv.FileMinorPart < uf.CurrentVersion.ProgramFiles.File[i].MinorVersion)
+					if (fv.FileMajorPart == uf.CurrentVersion.ProgramFiles.File[i].MajorVersion && fv.FileMinorPart < uf.CurrentVersion.ProgramFiles.File[i].MinorVersion)
 					{
 						update = true;
 					}
-					if (fv.FileBuildPart < uf.CurrentVersion.ProgramFiles.File[i].BuildVersion)
+					if (fv.FileMajorPart == uf.CurrentVersion.ProgramFiles.File[i].MajorVersion && fv.FileMinorPart == uf.CurrentVersion.ProgramFiles.File[i].MinorVersion && fv.FileBuildPart < uf.CurrentVersion.ProgramFiles.File[i].BuildVersion)
 					{
 						update = true;
 					}
@@ -50,7 +50,7 @@ namespace QuaviLor.Dashboard.Updater
 				{
 					try
 					{
-						wc.DownloadFile("http://updates.example/Dashboard1_1/" + Environment.Version.ToString() + "/" + uf.CurrentVersion.ProgramFiles.File[i].FileName, Application.StartupPath + "\\DBUpdate\\" + uf.CurrentVersion.ProgramFiles.File[i].FileName);
+						wc.DownloadFile("http://updates.example/Dashboard1_1/" + Environment.Version.ToString() + "/" + uf.CurrentVersion.ProgramFiles.File[i].FileName, Application.StartupPath + "\\DBUpdate\\" + URI.GetFileName(uf.CurrentVersion.ProgramFiles.File[i].FileName));
 						retVal = true;
 					}
 					catch(System.Net.WebException ) {}
@@ -59,18 +59,19 @@ namespace QuaviLor.Dashboard.Updater
 			string strFolder = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
 			strFolder = URI.GetLastDirectory(strFolder);
 			strFolder += "\\assembly\\GAC";
-			for (int i=0; i<uf.CurrentVersion.Assemblies.Assembly.Length; i++)
+			for (int i=0; i<(uf.CurrentVersion.Assemblies?.Assembly?.Length ?? 0); i++)
 			{
-				string dir = strFolder + "\\" + uf.CurrentVersion.Assemblies.Assembly[i].Name + "\\" + uf.CurrentVersion.Assemblies.Assembly[i].Version + "__" + uf.CurrentVersion.Assemblies.Assembly[i].PublicKeyToken;
+				string dir = strFolder + "\\" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].Name) + "\\" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].Version) + "__" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].PublicKeyToken);
 				if (!Directory.Exists(dir))
 				{
 					Directory.CreateDirectory(dir);
 					try
 					{
-						wc.DownloadFile("http://updates.example/Dashboard1_1/" + uf.CurrentVersion.Assemblies.Assembly[i].Version + "/" + uf.CurrentVersion.Assemblies.Assembly[i].File, dir + "\\" + uf.CurrentVersion.Assemblies.Assembly[i].File);
+						wc.DownloadFile("http://updates.example/Dashboard1_1/" + uf.CurrentVersion.Assemblies.Assembly[i].Version + "/" + uf.CurrentVersion.Assemblies.Assembly[i].File, dir + "\\" + URI.GetFileName(uf.CurrentVersion.Assemblies.Assembly[i].File));
 					}
 					catch (System.Net.WebException)
 					{
+						Directory.Delete(dir, true);
 						continue;
 					}
 					StreamWriter writer = new StreamWriter(dir + "\\__AssemblyInfo__.ini");
