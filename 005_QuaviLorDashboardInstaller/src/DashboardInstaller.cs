@@ -252,6 +252,11 @@ namespace QuaviLor.Dashboard.Installer
 			{
 				DownloadSetByCLR = false;
 			}
+			catch (TypeLoadException)
+			{
+				// downloader.dll is missing or lacks the entry point: the SecondaryDownloadForm downloads the files.
+				DownloadSetByCLR = false;
+			}
 
 			StringBuilder RemoteCom;
 			StringBuilder LocalCom;
@@ -268,12 +273,8 @@ namespace QuaviLor.Dashboard.Installer
 					AddFileToList(RemoteCom,LocalCom);
 					Download = true;
 				}
-				else
-				{
-
-					SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-					DownloadList.Add(tmpFile);
-				}
+				SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+				DownloadList.Add(tmpFile);
 				Download = true;
 			}
 			else
@@ -321,11 +322,8 @@ namespace QuaviLor.Dashboard.Installer
 								{
 									AddFileToList(RemoteCom,LocalCom);
 								}
-								else
-								{
-									SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-									DownloadList.Add(tmpFile);
-								}
+								SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+								DownloadList.Add(tmpFile);
 							}
 							else
 							{
@@ -335,11 +333,8 @@ namespace QuaviLor.Dashboard.Installer
 								{
 									AddFileToList(RemoteCom,LocalCom);
 								}
-								else
-								{
-									SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-									DownloadList.Add(tmpFile);
-								}
+								SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+								DownloadList.Add(tmpFile);
 							}
 							Download = true;
 						}
@@ -489,6 +484,11 @@ namespace QuaviLor.Dashboard.Installer
 			{
 				DownloadSetByCLR = false;
 			}
+			catch (TypeLoadException)
+			{
+				// downloader.dll is missing or lacks the entry point: the SecondaryDownloadForm downloads the files.
+				DownloadSetByCLR = false;
+			}
 
 			StringBuilder RemoteCom;
 			StringBuilder LocalCom;
@@ -504,11 +504,8 @@ namespace QuaviLor.Dashboard.Installer
 				{
 					AddFileToList(RemoteCom,LocalCom);
 				}
-				else
-				{
-					SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-					DownloadList.Add(tmpFile);
-				}
+				SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+				DownloadList.Add(tmpFile);
 				Download = true;
 			}
 			else
@@ -597,11 +594,8 @@ namespace QuaviLor.Dashboard.Installer
 								{
 									AddFileToList(RemoteCom,LocalCom);
 								}
-								else
-								{
-									SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-									DownloadList.Add(tmpFile);
-								}
+								SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+								DownloadList.Add(tmpFile);
 							}
 							else
 							{
@@ -611,11 +605,8 @@ namespace QuaviLor.Dashboard.Installer
 								{
 									AddFileToList(RemoteCom,LocalCom);
 								}
-								else
-								{
-									SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-									DownloadList.Add(tmpFile);
-								}
+								SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+								DownloadList.Add(tmpFile);
 							}
 							Download = true;
 						}

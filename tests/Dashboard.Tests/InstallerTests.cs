@@ -136,6 +136,20 @@ public class InstallerTests
 		Assert.False(File.Exists(Dir + "Features/Old One.xml") || File.Exists(Dir + "Features/Needy One.xml"));
 	}
 
+	/// The installer's assembly loaded from a folder without libdownloader.so.
+	[Theory]
+	[InlineData("2.0")]
+	[InlineData("2.1")]
+	public void InstallsWithoutTheNativeDownloader(string version)
+	{
+		string dir = Directory.CreateDirectory(Path.GetTempPath() + "nodownloader/").FullName;
+		File.Copy(Dir + "QuaviLor.Dashboard.Installer.dll", dir + "QuaviLor.Dashboard.Installer.dll", true);
+		File.WriteAllText(dir + "QuaviLor.Dashboard.Installer.dll.config", "<configuration><dllmap dll=\"user32.dll\" target=\"" + Dir + "libuser32.so\"/></configuration>");
+		object di = Activator.CreateInstance(Assembly.LoadFile(dir + "QuaviLor.Dashboard.Installer.dll").GetType(typeof(DashboardInstaller).FullName));
+		Assert.Equal(true, di.GetType().GetMethod("InstallLocalComponent").Invoke(di, new object[] { Describe(version, "Offline One", "") }));
+		Assert.Equal(new[] { "Offline One" }, Installed());
+	}
+
 	[Fact]
 	public void UpdateCentreListsSectionsAndMarksInstalledComponents()
 	{
