@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Runtime.InteropServices;
+using System.Security;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -408,7 +409,7 @@ namespace QuaviLor.Dashboard.Installer
 						{
 							for (int y=0; y < component.Preferences.Preference[x].SubPreference.Length;y++)
 							{
-								WidgetFileOut.WriteLine("\t\t<" + component.Preferences.Preference[x].SubPreference[y].strName + ">" + component.Preferences.Preference[x].SubPreference[y].strValue + "</" + component.Preferences.Preference[x].SubPreference[y].strName + ">");
+								WidgetFileOut.WriteLine("\t\t<" + component.Preferences.Preference[x].SubPreference[y].strName + ">" + SecurityElement.Escape(component.Preferences.Preference[x].SubPreference[y].strValue) + "</" + component.Preferences.Preference[x].SubPreference[y].strName + ">");
 							}
 						}
 						catch (NullReferenceException)
@@ -428,7 +429,7 @@ namespace QuaviLor.Dashboard.Installer
 				{
 					for (int x=0; x < component.Preferences.BarePreference.Length;x++)
 					{			
-						WidgetFileOut.WriteLine("\t<" + component.Preferences.BarePreference[x].strName + ">" + component.Preferences.BarePreference[x].strValue + "</" + component.Preferences.BarePreference[x].strName + ">");
+						WidgetFileOut.WriteLine("\t<" + component.Preferences.BarePreference[x].strName + ">" + SecurityElement.Escape(component.Preferences.BarePreference[x].strValue) + "</" + component.Preferences.BarePreference[x].strName + ">");
 					}
 				}
 				catch (NullReferenceException)
@@ -680,7 +681,7 @@ namespace QuaviLor.Dashboard.Installer
 						{
 							for (int y=0; y < component.Preferences.Preference[x].SubPreference.Length;y++)
 							{
-								WidgetFileOut.WriteLine("\t\t<" + component.Preferences.Preference[x].SubPreference[y].strName + ">" + component.Preferences.Preference[x].SubPreference[y].strValue + "</" + component.Preferences.Preference[x].SubPreference[y].strName + ">");
+								WidgetFileOut.WriteLine("\t\t<" + component.Preferences.Preference[x].SubPreference[y].strName + ">" + SecurityElement.Escape(component.Preferences.Preference[x].SubPreference[y].strValue) + "</" + component.Preferences.Preference[x].SubPreference[y].strName + ">");
 							}
 						}
 						catch (NullReferenceException)
@@ -700,7 +701,7 @@ namespace QuaviLor.Dashboard.Installer
 				{
 					for (int x=0; x < component.Preferences.BarePreference.Length;x++)
 					{			
-						WidgetFileOut.WriteLine("\t<" + component.Preferences.BarePreference[x].strName + ">" + component.Preferences.BarePreference[x].strValue + "</" + component.Preferences.BarePreference[x].strName + ">");
+						WidgetFileOut.WriteLine("\t<" + component.Preferences.BarePreference[x].strName + ">" + SecurityElement.Escape(component.Preferences.BarePreference[x].strValue) + "</" + component.Preferences.BarePreference[x].strName + ">");
 					}
 				}
 				catch (NullReferenceException)

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using QuaviLor.Dashboard;
 using QuaviLor.Dashboard.Installer;
 using QuaviLor.Dashboard.NewsGenerator;
@@ -148,6 +149,18 @@ public class InstallerTests
 		object di = Activator.CreateInstance(Assembly.LoadFile(dir + "QuaviLor.Dashboard.Installer.dll").GetType(typeof(DashboardInstaller).FullName));
 		Assert.Equal(true, di.GetType().GetMethod("InstallLocalComponent").Invoke(di, new object[] { Describe(version, "Offline One", "") }));
 		Assert.Equal(new[] { "Offline One" }, Installed());
+	}
+
+	[Theory]
+	[InlineData("2.0")]
+	[InlineData("2.1")]
+	public void PrefsKeepValuesWithMarkup(string version)
+	{
+		Assert.True(new DashboardInstaller().InstallLocalComponent(Describe(version, "Marked One", "<HasPreferences>true</HasPreferences><Preferences root=\"P\">" +
+			"<Preference name=\"D\"><SubPreference name=\"Title\">Q&amp;A</SubPreference></Preference><BarePreference name=\"Tag\">&lt;b&gt;</BarePreference></Preferences>")));
+		XmlDocument doc = new XmlDocument();
+		doc.Load(PrefsTests.Dir + "ComponentPrefs/Marked One.xml");
+		Assert.Equal("Q&A|<b>", doc.SelectSingleNode("/P/D/Title").InnerText + "|" + doc.SelectSingleNode("/P/Tag").InnerText);
 	}
 
 	[Fact]
