@@ -263,7 +263,7 @@ namespace QuaviLor.Dashboard.Installer
 			StringBuilder LocalCom;
 
 			#region prep http downloads of the file
-			if (component.strAssemblyLocation.IndexOf("http://") != -1)
+			if (component.strAssemblyLocation.IndexOf("http://") != -1 || component.strAssemblyLocation.IndexOf("https://") != -1)
 			{
 				// Any URI location is a web site, so we will assume that the Dashboard Component is to
 				// be downloaded.
@@ -313,7 +313,7 @@ namespace QuaviLor.Dashboard.Installer
 				{
 					for (int x=0; x < component.Dependencies.Dependency.Length;x++)
 					{
-						if(component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("http://") != -1)
+						if(component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("http://") != -1 || component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("https://") != -1)
 						{
 							if (component.Dependencies.Dependency[x].strFolder == "Components")
 							{
@@ -495,7 +495,7 @@ namespace QuaviLor.Dashboard.Installer
 			StringBuilder LocalCom;
 
 			#region prep http downloads of the file
-			if (component.strAssemblyLocation.IndexOf("http://") != -1)
+			if (component.strAssemblyLocation.IndexOf("http://") != -1 || component.strAssemblyLocation.IndexOf("https://") != -1)
 			{
 				// Any URI location is a web site, so we will assume that the Dashboard Component is to
 				// be downloaded.
@@ -585,7 +585,7 @@ namespace QuaviLor.Dashboard.Installer
 				{
 					for (int x=0; x < component.Dependencies.Dependency.Length;x++)
 					{
-						if(component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("http://") != -1)
+						if(component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("http://") != -1 || component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("https://") != -1)
 						{
 							if (component.Dependencies.Dependency[x].strFolder == "Components")
 							{
