@@ -129,7 +129,7 @@ namespace QuaviLor.Dashboard.Installer
 			}
 			catch (WebException webEx)
 			{
-				MessageBox.Show(currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.ComponentDownloadError + "\n\n" + webEx.Response,currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.DownloadError,MessageBoxButtons.OK,MessageBoxIcon.Warning);
+				MessageBox.Show(currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.ComponentDownloadError + "\n\n" + webEx.Message,currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.DownloadError,MessageBoxButtons.OK,MessageBoxIcon.Warning);
 				return false;
 			}
 			catch (Exception)
