@@ -10,6 +10,7 @@ using System.Reflection.Emit;
 using System.Security;
 using System.Text;
 using QuaviLor.Dashboard.Installer;
+using QuaviLor.Dashboard.Translation;
 
 namespace QuaviLor.Dashboard.NewsGenerator
 {
@@ -128,10 +129,15 @@ namespace QuaviLor.Dashboard.NewsGenerator
 			compilerParameters.ReferencedAssemblies.Add("System.Drawing.dll");
 			compilerParameters.ReferencedAssemblies.Add("System.Windows.Forms.dll");
 
-			// The results are not inspected, so the manifest below is written and installed
-			// whether or not the library was built.
+			// A library that was not built (e.g. an all-symbol name, or an output file in use) is
+			// reported, and no manifest is written or installed for it.
 			CompilerResults compilerResults = assemblyGenerator.CompileAssemblyFromSource(compilerParameters, strContent);
-
+			if(compilerResults.Errors.HasErrors)
+			{
+				LanguageClass currentLanguage=new LanguageClass(_prefs.pnPrefs.Language);
+				MessageBox.Show(currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.ComponentInstallError,currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.ComponentInstall,MessageBoxButtons.OK,MessageBoxIcon.Warning);
+				return;
+			}
 
 			StreamWriter sw;
 			sw=new StreamWriter(Path.GetTempPath()+tempName+".pimsxml");

@@ -234,4 +234,12 @@ public class InstallerTests
 		Assert.Equal("Harbour bridge opens|Library extends its hours", c.Controls[0].Text + "|" + c.Controls[1].Text);
 		c.Dispose();
 	}
+
+	[Fact]
+	public void NewsGeneratorReportsALibraryThatDidNotBuild()
+	{
+		Assert.Equal(new[] { Msg.Titles.ComponentInstall + ": " + Msg.ComponentInstallError },
+			Answering(() => FeedGenerator.CreateNewsFeedComponent("!!!", new Uri(Data + "feeds.example/news.rss").AbsoluteUri, FeedType.RSS)));
+		Assert.Empty(Installed());
+	}
 }
