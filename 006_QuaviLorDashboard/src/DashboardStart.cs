@@ -21,6 +21,10 @@ namespace QuaviLor.Dashboard
 				{
 					tmpdashboardStart.LoadDelayed();
 				}
+				else
+				{
+					tmpdashboardStart.LoadNow();
+				}
 			}
 			catch(Exception e) 
 			{
@@ -52,8 +56,8 @@ namespace QuaviLor.Dashboard
 				string [] fileList = Directory.GetFiles(Application.StartupPath + "\\DBUpdate", "*.language");
 				try
 				{
-					// Language files are moved first, without their extension, so the second
-					// listing no longer contains them.
+					// Language files are moved first, without their extension; one that could not
+					// be moved stays in DBUpdate for the next start.
 					foreach(string file in fileList)
 					{
 						File.Copy(file, Application.StartupPath + "\\Language Files\\" + Path.GetFileNameWithoutExtension(file), true);
@@ -61,24 +65,27 @@ namespace QuaviLor.Dashboard
 					}
 				}
 				catch(NullReferenceException f) {}
+				catch(IOException f) {}
 				
 				string [] fileList2 = Directory.GetFiles(Application.StartupPath + "\\DBUpdate");
 				try
 				{
 					foreach(string file in fileList2)
 					{
+						if(file.EndsWith(".language")) continue;
 						File.Copy(file, Application.StartupPath + "\\" + URI.GetFileName(file), true);
 						File.Delete(file);
 					}
 				}
 				catch(NullReferenceException f) {}
+				catch(IOException f) {}
 			}
 			else
 			{
 				Directory.CreateDirectory(Application.StartupPath + "\\DBUpdate");
 			}
 			
-			// Runs after all pending update files are in place.
+			// Runs after the pending update files that could be moved are in place.
 			Process.Start((Application.StartupPath + "\\dashboard.exe").Replace('\\', Path.DirectorySeparatorChar));
 		}
 	}
