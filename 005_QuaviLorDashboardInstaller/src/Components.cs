@@ -76,6 +76,18 @@ namespace QuaviLor.Dashboard.Installer
 				//No Assemblies to install.
 			}
 
+			try
+			{
+				for(i = 0; i < Images.Length; i++)
+				{
+					AddFileToList(Images[i].strRemoteFile, Images[i].strLocalFile);
+				}
+			}
+			catch(NullReferenceException e)
+			{
+				//No Images to install.
+			}
+
 			ShowDownloadForm();
 
 			string[] strPimsStringArray = Directory.GetFiles(Application.StartupPath + "\\DBUpdate", "*.pimsxml");
@@ -121,10 +133,11 @@ namespace QuaviLor.Dashboard.Installer
 				//No existing components.
 			}
 
-			System.Net.WebClient wClient = new System.Net.WebClient();
-			wClient.DownloadFile(PIMS, Application.StartupPath + "\\DBUpdate\\" + QuaviLor.Core.URI.GetRemoteFileName(PIMS));
+			using(System.Net.WebClient wClient = new System.Net.WebClient())
+				wClient.DownloadFile(PIMS, Application.StartupPath + "\\DBUpdate\\" + QuaviLor.Core.URI.GetRemoteFileName(PIMS));
 			 
 			InstallComponent NewComp = new InstallComponent();
+			NewComp.strComponentName = Name;
 			NewComp.strRemoteFile = RemoteFile;
 			NewComp.strLocalFile = new string[LocalFile.Length];
 			NewComp.strPims = Application.StartupPath + "\\DBUpdate\\" + QuaviLor.Core.URI.GetRemoteFileName(PIMS);

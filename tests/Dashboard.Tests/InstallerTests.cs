@@ -164,6 +164,16 @@ public class InstallerTests
 	}
 
 	[Fact]
+	public void UpdateCentreInstallDownloadsItsImages()
+	{
+		File.Delete(Dir + "Images/news.rss");
+		UpdateCentreInstall u = new UpdateCentreInstall();
+		u.AddInstallImage(new Uri(Data + "feeds.example/news.rss").AbsoluteUri, Dir + "Images/news.rss");
+		u.InstallAllFiles();
+		Assert.Equal(File.ReadAllText(Data + "feeds.example/news.rss"), File.ReadAllText(Dir + "Images/news.rss"));
+	}
+
+	[Fact]
 	public void UpdateCentreListsSectionsAndMarksInstalledComponents()
 	{
 		Assert.True(new DashboardInstaller().InstallLocalComponent(Describe("2.0", "QuaviLor.Dashboard.TechCritic", "")));
