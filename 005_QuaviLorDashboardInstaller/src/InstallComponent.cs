@@ -63,9 +63,8 @@ namespace QuaviLor.Dashboard.Installer
 		public static void Serialize(ref InstallComponent_v1 theFile, string strFile)
 		{
 			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(InstallComponent_v1));
-			StreamWriter sw = new StreamWriter(strFile);
-			s.Serialize(sw, theFile);
-			sw.Close();
+			using (StreamWriter sw = new StreamWriter(strFile))
+				s.Serialize(sw, theFile);
 		}
 
 		/// <summary>
@@ -77,9 +76,8 @@ namespace QuaviLor.Dashboard.Installer
 			// The object passed in is ignored and replaced by a new one. If the root element is
 			// not InstallComponent, Deserialize throws InvalidOperationException.
 			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(InstallComponent_v1));
-			StreamReader f = new StreamReader(strFile);
-			theFile = (InstallComponent_v1) s.Deserialize(f);
-			f.Close();
+			using (StreamReader f = new StreamReader(strFile))
+				theFile = (InstallComponent_v1) s.Deserialize(f);
 		}
 
 		

@@ -94,9 +94,8 @@ namespace QuaviLor.Dashboard.Installer
 		public static void Serialize(ref InstallComponent_v2 icComponent, string strFile)
 		{
 			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(InstallComponent_v2));
-			StreamWriter sw = new StreamWriter(strFile);
-			s.Serialize(sw, icComponent);
-			sw.Close();
+			using (StreamWriter sw = new StreamWriter(strFile))
+				s.Serialize(sw, icComponent);
 		}
 
 		/// <summary>
@@ -107,9 +106,8 @@ namespace QuaviLor.Dashboard.Installer
 		{
 			// The incoming object is discarded and replaced with a new one.
 			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(InstallComponent_v2));
-			StreamReader f = new StreamReader(strFile);
-			icComponent = (InstallComponent_v2) s.Deserialize(f);
-			f.Close();
+			using (StreamReader f = new StreamReader(strFile))
+				icComponent = (InstallComponent_v2) s.Deserialize(f);
 		}
 
 		

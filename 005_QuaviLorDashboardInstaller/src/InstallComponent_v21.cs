@@ -102,9 +102,8 @@ namespace QuaviLor.Dashboard.Installer
 		public static void Serialize(ref InstallComponent_v21 icComponent, string strFile)
 		{
 			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(InstallComponent_v21));
-			StreamWriter sw = new StreamWriter(strFile);
-			s.Serialize(sw, icComponent);
-			sw.Close();
+			using (StreamWriter sw = new StreamWriter(strFile))
+				s.Serialize(sw, icComponent);
 		}
 
 		/// <summary>
@@ -116,9 +115,8 @@ namespace QuaviLor.Dashboard.Installer
 			// The object passed in is replaced. A v1 or v2 file also loads here, with the newer
 			// fields left at their defaults.
 			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(InstallComponent_v21));
-			StreamReader f = new StreamReader(strFile);
-			icComponent = (InstallComponent_v21) s.Deserialize(f);
-			f.Close();
+			using (StreamReader f = new StreamReader(strFile))
+				icComponent = (InstallComponent_v21) s.Deserialize(f);
 		}
 
 		
