@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Runtime.InteropServices;
+using System.Security;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -128,7 +129,7 @@ namespace QuaviLor.Dashboard.Installer
 			}
 			catch (WebException webEx)
 			{
-				MessageBox.Show(currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.ComponentDownloadError + "\n\n" + webEx.Response,currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.DownloadError,MessageBoxButtons.OK,MessageBoxIcon.Warning);
+				MessageBox.Show(currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.ComponentDownloadError + "\n\n" + webEx.Message,currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.DownloadError,MessageBoxButtons.OK,MessageBoxIcon.Warning);
 				return false;
 			}
 			catch (Exception)
@@ -252,12 +253,17 @@ namespace QuaviLor.Dashboard.Installer
 			{
 				DownloadSetByCLR = false;
 			}
+			catch (TypeLoadException)
+			{
+				// downloader.dll is missing or lacks the entry point: the SecondaryDownloadForm downloads the files.
+				DownloadSetByCLR = false;
+			}
 
 			StringBuilder RemoteCom;
 			StringBuilder LocalCom;
 
 			#region prep http downloads of the file
-			if (component.strAssemblyLocation.IndexOf("http://") != -1)
+			if (component.strAssemblyLocation.IndexOf("http://") != -1 || component.strAssemblyLocation.IndexOf("https://") != -1)
 			{
 				// Any URI location is a web site, so we will assume that the Dashboard Component is to
 				// be downloaded.
@@ -268,12 +274,8 @@ namespace QuaviLor.Dashboard.Installer
 					AddFileToList(RemoteCom,LocalCom);
 					Download = true;
 				}
-				else
-				{
-
-					SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-					DownloadList.Add(tmpFile);
-				}
+				SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+				DownloadList.Add(tmpFile);
 				Download = true;
 			}
 			else
@@ -311,7 +313,7 @@ namespace QuaviLor.Dashboard.Installer
 				{
 					for (int x=0; x < component.Dependencies.Dependency.Length;x++)
 					{
-						if(component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("http://") != -1)
+						if(component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("http://") != -1 || component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("https://") != -1)
 						{
 							if (component.Dependencies.Dependency[x].strFolder == "Components")
 							{
@@ -321,11 +323,8 @@ namespace QuaviLor.Dashboard.Installer
 								{
 									AddFileToList(RemoteCom,LocalCom);
 								}
-								else
-								{
-									SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-									DownloadList.Add(tmpFile);
-								}
+								SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+								DownloadList.Add(tmpFile);
 							}
 							else
 							{
@@ -335,11 +334,8 @@ namespace QuaviLor.Dashboard.Installer
 								{
 									AddFileToList(RemoteCom,LocalCom);
 								}
-								else
-								{
-									SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-									DownloadList.Add(tmpFile);
-								}
+								SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+								DownloadList.Add(tmpFile);
 							}
 							Download = true;
 						}
@@ -413,7 +409,7 @@ namespace QuaviLor.Dashboard.Installer
 						{
 							for (int y=0; y < component.Preferences.Preference[x].SubPreference.Length;y++)
 							{
-								WidgetFileOut.WriteLine("\t\t<" + component.Preferences.Preference[x].SubPreference[y].strName + ">" + component.Preferences.Preference[x].SubPreference[y].strValue + "</" + component.Preferences.Preference[x].SubPreference[y].strName + ">");
+								WidgetFileOut.WriteLine("\t\t<" + component.Preferences.Preference[x].SubPreference[y].strName + ">" + SecurityElement.Escape(component.Preferences.Preference[x].SubPreference[y].strValue) + "</" + component.Preferences.Preference[x].SubPreference[y].strName + ">");
 							}
 						}
 						catch (NullReferenceException)
@@ -433,7 +429,7 @@ namespace QuaviLor.Dashboard.Installer
 				{
 					for (int x=0; x < component.Preferences.BarePreference.Length;x++)
 					{			
-						WidgetFileOut.WriteLine("\t<" + component.Preferences.BarePreference[x].strName + ">" + component.Preferences.BarePreference[x].strValue + "</" + component.Preferences.BarePreference[x].strName + ">");
+						WidgetFileOut.WriteLine("\t<" + component.Preferences.BarePreference[x].strName + ">" + SecurityElement.Escape(component.Preferences.BarePreference[x].strValue) + "</" + component.Preferences.BarePreference[x].strName + ">");
 					}
 				}
 				catch (NullReferenceException)
@@ -489,12 +485,17 @@ namespace QuaviLor.Dashboard.Installer
 			{
 				DownloadSetByCLR = false;
 			}
+			catch (TypeLoadException)
+			{
+				// downloader.dll is missing or lacks the entry point: the SecondaryDownloadForm downloads the files.
+				DownloadSetByCLR = false;
+			}
 
 			StringBuilder RemoteCom;
 			StringBuilder LocalCom;
 
 			#region prep http downloads of the file
-			if (component.strAssemblyLocation.IndexOf("http://") != -1)
+			if (component.strAssemblyLocation.IndexOf("http://") != -1 || component.strAssemblyLocation.IndexOf("https://") != -1)
 			{
 				// Any URI location is a web site, so we will assume that the Dashboard Component is to
 				// be downloaded.
@@ -504,11 +505,8 @@ namespace QuaviLor.Dashboard.Installer
 				{
 					AddFileToList(RemoteCom,LocalCom);
 				}
-				else
-				{
-					SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-					DownloadList.Add(tmpFile);
-				}
+				SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+				DownloadList.Add(tmpFile);
 				Download = true;
 			}
 			else
@@ -587,7 +585,7 @@ namespace QuaviLor.Dashboard.Installer
 				{
 					for (int x=0; x < component.Dependencies.Dependency.Length;x++)
 					{
-						if(component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("http://") != -1)
+						if(component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("http://") != -1 || component.Dependencies.Dependency[x].strAssemblyLocation.IndexOf("https://") != -1)
 						{
 							if (component.Dependencies.Dependency[x].strFolder == "Components")
 							{
@@ -597,11 +595,8 @@ namespace QuaviLor.Dashboard.Installer
 								{
 									AddFileToList(RemoteCom,LocalCom);
 								}
-								else
-								{
-									SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-									DownloadList.Add(tmpFile);
-								}
+								SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+								DownloadList.Add(tmpFile);
 							}
 							else
 							{
@@ -611,11 +606,8 @@ namespace QuaviLor.Dashboard.Installer
 								{
 									AddFileToList(RemoteCom,LocalCom);
 								}
-								else
-								{
-									SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
-									DownloadList.Add(tmpFile);
-								}
+								SecondaryDownloadFile tmpFile = new SecondaryDownloadFile(RemoteCom.ToString(),LocalCom.ToString());
+								DownloadList.Add(tmpFile);
 							}
 							Download = true;
 						}
@@ -689,7 +681,7 @@ namespace QuaviLor.Dashboard.Installer
 						{
 							for (int y=0; y < component.Preferences.Preference[x].SubPreference.Length;y++)
 							{
-								WidgetFileOut.WriteLine("\t\t<" + component.Preferences.Preference[x].SubPreference[y].strName + ">" + component.Preferences.Preference[x].SubPreference[y].strValue + "</" + component.Preferences.Preference[x].SubPreference[y].strName + ">");
+								WidgetFileOut.WriteLine("\t\t<" + component.Preferences.Preference[x].SubPreference[y].strName + ">" + SecurityElement.Escape(component.Preferences.Preference[x].SubPreference[y].strValue) + "</" + component.Preferences.Preference[x].SubPreference[y].strName + ">");
 							}
 						}
 						catch (NullReferenceException)
@@ -709,7 +701,7 @@ namespace QuaviLor.Dashboard.Installer
 				{
 					for (int x=0; x < component.Preferences.BarePreference.Length;x++)
 					{			
-						WidgetFileOut.WriteLine("\t<" + component.Preferences.BarePreference[x].strName + ">" + component.Preferences.BarePreference[x].strValue + "</" + component.Preferences.BarePreference[x].strName + ">");
+						WidgetFileOut.WriteLine("\t<" + component.Preferences.BarePreference[x].strName + ">" + SecurityElement.Escape(component.Preferences.BarePreference[x].strValue) + "</" + component.Preferences.BarePreference[x].strName + ">");
 					}
 				}
 				catch (NullReferenceException)

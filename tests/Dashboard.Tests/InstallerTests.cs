@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using QuaviLor.Dashboard;
 using QuaviLor.Dashboard.Installer;
 using QuaviLor.Dashboard.NewsGenerator;
@@ -136,6 +137,42 @@ public class InstallerTests
 		Assert.False(File.Exists(Dir + "Features/Old One.xml") || File.Exists(Dir + "Features/Needy One.xml"));
 	}
 
+	/// The installer's assembly loaded from a folder without libdownloader.so.
+	[Theory]
+	[InlineData("2.0")]
+	[InlineData("2.1")]
+	public void InstallsWithoutTheNativeDownloader(string version)
+	{
+		string dir = Directory.CreateDirectory(Path.GetTempPath() + "nodownloader/").FullName;
+		File.Copy(Dir + "QuaviLor.Dashboard.Installer.dll", dir + "QuaviLor.Dashboard.Installer.dll", true);
+		File.WriteAllText(dir + "QuaviLor.Dashboard.Installer.dll.config", "<configuration><dllmap dll=\"user32.dll\" target=\"" + Dir + "libuser32.so\"/></configuration>");
+		object di = Activator.CreateInstance(Assembly.LoadFile(dir + "QuaviLor.Dashboard.Installer.dll").GetType(typeof(DashboardInstaller).FullName));
+		Assert.Equal(true, di.GetType().GetMethod("InstallLocalComponent").Invoke(di, new object[] { Describe(version, "Offline One", "") }));
+		Assert.Equal(new[] { "Offline One" }, Installed());
+	}
+
+	[Theory]
+	[InlineData("2.0")]
+	[InlineData("2.1")]
+	public void PrefsKeepValuesWithMarkup(string version)
+	{
+		Assert.True(new DashboardInstaller().InstallLocalComponent(Describe(version, "Marked One", "<HasPreferences>true</HasPreferences><Preferences root=\"P\">" +
+			"<Preference name=\"D\"><SubPreference name=\"Title\">Q&amp;A</SubPreference></Preference><BarePreference name=\"Tag\">&lt;b&gt;</BarePreference></Preferences>")));
+		XmlDocument doc = new XmlDocument();
+		doc.Load(PrefsTests.Dir + "ComponentPrefs/Marked One.xml");
+		Assert.Equal("Q&A|<b>", doc.SelectSingleNode("/P/D/Title").InnerText + "|" + doc.SelectSingleNode("/P/Tag").InnerText);
+	}
+
+	[Fact]
+	public void UpdateCentreInstallDownloadsItsImages()
+	{
+		File.Delete(Dir + "Images/news.rss");
+		UpdateCentreInstall u = new UpdateCentreInstall();
+		u.AddInstallImage(new Uri(Data + "feeds.example/news.rss").AbsoluteUri, Dir + "Images/news.rss");
+		u.InstallAllFiles();
+		Assert.Equal(File.ReadAllText(Data + "feeds.example/news.rss"), File.ReadAllText(Dir + "Images/news.rss"));
+	}
+
 	[Fact]
 	public void UpdateCentreListsSectionsAndMarksInstalledComponents()
 	{
@@ -206,5 +243,13 @@ public class InstallerTests
 		c.InitializeControl();
 		Assert.Equal("Harbour bridge opens|Library extends its hours", c.Controls[0].Text + "|" + c.Controls[1].Text);
 		c.Dispose();
+	}
+
+	[Fact]
+	public void NewsGeneratorReportsALibraryThatDidNotBuild()
+	{
+		Assert.Equal(new[] { Msg.Titles.ComponentInstall + ": " + Msg.ComponentInstallError },
+			Answering(() => FeedGenerator.CreateNewsFeedComponent("!!!", new Uri(Data + "feeds.example/news.rss").AbsoluteUri, FeedType.RSS)));
+		Assert.Empty(Installed());
 	}
 }
