@@ -23,6 +23,9 @@ public class InstallerTests
 
 	public InstallerTests()
 	{
+		// FeedGenerator loads the Source copies of the libraries; the program folder's themer.dll,
+		// loaded first, stays the one the Change Theme window runs from, beside its user32 stand-in.
+		GC.KeepAlive(typeof(QuaviLor.Dashboard.Themer.ThemeClass));
 		Directory.CreateDirectory(PrefsTests.Dir + "ComponentPrefs");
 		foreach (string d in new string[] { "Features", "Downloaded Components", "Images", "DBUpdate" })
 			Directory.CreateDirectory(Dir + d);

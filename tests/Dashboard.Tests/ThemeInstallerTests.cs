@@ -22,6 +22,8 @@ public class ThemeInstallerTests : IDisposable
 
 	public ThemeInstallerTests()
 	{
+		// As in InstallerTests: themer.dll from the program folder before FeedGenerator loads Source's.
+		GC.KeepAlive(typeof(ThemeWindow));
 		WritePrefs(0);
 	}
 
