@@ -40,19 +40,23 @@ public class PrefsTests
 	}
 
 	[Fact]
-	public void FeatureRoundTripKeepsAmpersands()
+	public void FeatureRoundTripKeepsAmpersandsEntitiesAndTheFile()
 	{
 		string file = Features + "RoundTrip Feature.xml";
 		Feature f = new Feature();
-		f.strName = "News";
+		f.strName = "R&D";
+		f.strDescription = "<b>News</b>";
 		f.strPublisher = "Smith & Sons";
 		f.strClassName = "A.B";
 		f.strAssemblyLocation = "c:\\x&y\\a.dll";
 		f.ctType.strContentType = "Assembly";
 		FeatureSerializer.Serialize(ref f, file);
+		string text = File.ReadAllText(file);
 
 		Feature g = null;
 		FeatureSerializer.Deserialize(ref g, file);
+		Assert.Equal(new[] { "R&D", "<b>News</b>" }, new[] { g.strName, g.strDescription });
+		Assert.Equal(text, File.ReadAllText(file));
 		Assert.Equal("Smith & Sons", g.strPublisher);
 		Assert.Equal("c:\\x&y\\a.dll", g.strAssemblyLocation);
 		Assert.Equal("A.B", g.strClassName);
@@ -70,21 +74,6 @@ public class PrefsTests
 		FeatureSerializer.Deserialize(ref g, file);
 		Assert.Equal("News & more", g.strDescription);
 		Assert.Equal("R&D", g.strName);
-		Assert.Equal(text, File.ReadAllText(file));
-	}
-
-	[Fact]
-	public void FeatureWithEntitiesReadsBackAndStaysAsWritten()
-	{
-		string file = Features + "Entity Feature.xml";
-		Feature f = new Feature();
-		f.strName = "R&D";
-		f.strDescription = "<b>News</b>";
-		FeatureSerializer.Serialize(ref f, file);
-		string text = File.ReadAllText(file);
-		Feature g = null;
-		FeatureSerializer.Deserialize(ref g, file);
-		Assert.Equal(new[] { "R&D", "<b>News</b>" }, new[] { g.strName, g.strDescription });
 		Assert.Equal(text, File.ReadAllText(file));
 	}
 
