@@ -66,7 +66,6 @@ namespace QuaviLor.Dashboard
 		/// </summary>
 		public static void Serialize(ref Feature thisFeature, string strFeatureFile)  
 		{
-            string strStartupPath = Application.StartupPath;
 
             XmlSerializer serializerXml = new XmlSerializer(typeof(Feature));
             StreamWriter stmWriter = new StreamWriter(strFeatureFile);
@@ -84,7 +83,6 @@ namespace QuaviLor.Dashboard
         /// </summary>
         public static void Deserialize(ref Feature thisFeature, string strFeatureFile)
 		{
-            string strStartupPath = Application.StartupPath;
 
             StreamReader reader = new StreamReader(strFeatureFile);
             // The temp copy is named after the source file name, so two feature files with the

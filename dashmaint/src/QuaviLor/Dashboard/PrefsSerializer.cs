@@ -73,8 +73,8 @@ namespace QuaviLor.Dashboard
 	public sealed class InstallGroup
 	{
 		/// <summary>
-		/// Starts as 50 null slots; AddFeature and RemoveFeature shrink it to exactly the used
-		/// entries, so later code must not assume length 50.
+		/// Starts as 50 null slots; AddFeature shrinks it to exactly the used entries and
+		/// RemoveFeature drops one, so later code must not assume length 50.
 		/// </summary>
 		[XmlElement("Feature")]
 		public InstalledFeature[] ifFeature = new InstalledFeature[50];
@@ -87,7 +87,7 @@ namespace QuaviLor.Dashboard
 		/// </summary>
 		public void AddFeature(int nHeight, string strXMLFile, string strTitle ,string strName, bool bClosed, bool bDocked)
 		{
-			InstalledFeature Feature = new InstalledFeature();
+			InstalledFeature newFeature = new InstalledFeature();
 			System.Collections.ArrayList ifArray = new System.Collections.ArrayList();
 			for (int index = 0; this.ifFeature != null && index < this.ifFeature.Length; index++)
 			{
@@ -99,13 +99,13 @@ namespace QuaviLor.Dashboard
                 }
             }
 
-            Feature.bClosed = bClosed;
-            Feature.bDocked = bDocked;
-            Feature.Height = nHeight;
-            Feature.strFile = strXMLFile;
-			Feature.strTitle = strTitle;
-			Feature.strName = strName;
-			ifArray.Add(Feature);
+            newFeature.bClosed = bClosed;
+            newFeature.bDocked = bDocked;
+            newFeature.Height = nHeight;
+            newFeature.strFile = strXMLFile;
+			newFeature.strTitle = strTitle;
+			newFeature.strName = strName;
+			ifArray.Add(newFeature);
             this.ifFeature = new InstalledFeature[ifArray.Count];
 			for (int index = 0; index < ifArray.Count; index++)
 			{

@@ -172,10 +172,8 @@ namespace QuaviLor.Dashboard.Components
 
         private void ComponentForm_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            int     nClientHeight       = this.ClientRectangle.Height;
-            Pen     pebBlack            = new Pen(Color.Black, 1.0F);
-            SolidBrush brushBlue1       = new SolidBrush(Color.FromArgb(98, 119, 181));
-            Font fonDashboardFont       = new Font("Verdana", Convert.ToSingle(7.5), FontStyle.Bold);
+            Pen     penBlack            = new Pen(Color.Black, 1.0F);
+            Font fonDashboardFont       = new Font("Verdana", 7.5F, FontStyle.Bold);
             SolidBrush brushTextColor   = new SolidBrush(ComponentTextColor);
 
             try
@@ -189,13 +187,13 @@ namespace QuaviLor.Dashboard.Components
             catch (Exception)
             {
             }
-            e.Graphics.DrawLine(pebBlack, 0,                      0,                  Width,                 0);
-            e.Graphics.DrawLine(pebBlack, 0,                      0,                  0,                     Height);
-            e.Graphics.DrawLine(pebBlack, Width - 1,              0,                  Width - 1,             Height);
-            e.Graphics.DrawLine(pebBlack, 0,                      Height - 1,         Width,                 Height - 1);
+            e.Graphics.DrawLine(penBlack, 0,                      0,                  Width,                 0);
+            e.Graphics.DrawLine(penBlack, 0,                      0,                  0,                     Height);
+            e.Graphics.DrawLine(penBlack, Width - 1,              0,                  Width - 1,             Height);
+            e.Graphics.DrawLine(penBlack, 0,                      Height - 1,         Width,                 Height - 1);
 
-            e.Graphics.DrawLine(pebBlack, 0,                      34,                 Width,                 34);
-            e.Graphics.DrawLine(pebBlack, 0,                      Height - 35,        Width,                 Height - 35);
+            e.Graphics.DrawLine(penBlack, 0,                      34,                 Width,                 34);
+            e.Graphics.DrawLine(penBlack, 0,                      Height - 35,        Width,                 Height - 35);
             try
             {
                 e.Graphics.DrawString(strTitle, fonDashboardFont, brushTextColor, new Point(10,  13));
@@ -203,8 +201,7 @@ namespace QuaviLor.Dashboard.Components
             catch (System.NullReferenceException)
             {
             }
-            pebBlack.Dispose();
-            brushBlue1.Dispose();
+            penBlack.Dispose();
             fonDashboardFont.Dispose();
             brushTextColor.Dispose();
         }
@@ -214,7 +211,7 @@ namespace QuaviLor.Dashboard.Components
             // This hit test is strictly inside the close box. For example, with Width 304 it
             // accepts x 279 to 290 and y 14 to 25.
             if((e.X > (this.Width  - 26)) & (e.X < (this.Width - 13)) &&
-               (e.Y > (13))               & (e.Y < (26)))
+               (e.Y > 13)                 & (e.Y < 26))
                 StartFadeOut();
         }
     }

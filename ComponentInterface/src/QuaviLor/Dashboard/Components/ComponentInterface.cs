@@ -749,7 +749,7 @@ namespace QuaviLor.Dashboard.Components
         {
             get
             {
-                // Like ComponentTextColor, the font is read only from the newer interface.
+                // Unlike ComponentTextColor, the font is read only from the newer interface.
                 // Older-only objects always report null.
                 try { return ((IComponentInterface_1_1_518_942)oCast).ComponentFont; }
                 catch (InvalidCastException ep) { }

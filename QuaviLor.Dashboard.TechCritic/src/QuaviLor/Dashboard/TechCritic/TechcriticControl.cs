@@ -176,14 +176,10 @@ namespace QuaviLor.Dashboard.TechCritic
 				// and links.
 				if(thisRSS.Items == null || i >= thisRSS.Items.Length)
 				{ this.Invoke(new SetNewsTextDelegate(SetNewsText), new object[]{"", "", i}); continue; }
-				object[] pList;
-				SetNewsTextDelegate setNewsText;
-				pList  = new Object[]{thisRSS.Items[i].Title,
-										 thisRSS.Items[i].URL, i};
-				setNewsText = new SetNewsTextDelegate(SetNewsText);
 				// Invoke runs SetNewsText on the UI thread and waits for it, since this may run on
 				// a worker thread.
-				this.Invoke(setNewsText, pList);
+				this.Invoke(new SetNewsTextDelegate(SetNewsText), new Object[]{thisRSS.Items[i].Title,
+										 thisRSS.Items[i].URL, i});
 			}
 		}
 
