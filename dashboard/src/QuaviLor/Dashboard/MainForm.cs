@@ -346,7 +346,7 @@ namespace QuaviLor.Dashboard
 
 		private void ComponentMenuItemClick(object sender, System.EventArgs e)
 		{
-			RemoveComponent(Convert.ToInt32(((STMenuItem)(sender)).Tag));
+			RemoveComponent(((STMenuItem)sender).Tag);
 		}
 
 		private void ThemeMenuItemClick(object sender, System.EventArgs e)
@@ -381,7 +381,7 @@ namespace QuaviLor.Dashboard
 			cci.Left = 0;
 			cci.ComponentTitle = pcPrefs.igGroup.ifFeature[nIndex].strTitle;
 			cci.CreateComponentMenu();
-			cci.ComponentFont = new Font("Verdana", (float)7.5, FontStyle.Bold);
+			cci.ComponentFont = new Font("Verdana", 7.5F, FontStyle.Bold);
 			cci.BrowserLocation = pcPrefs.pnPrefs.BrowserLocation;
 			cci.ScreenSide = pcPrefs.pnPrefs.strSide;
 			cci.CurrentLanguage = currentLanguage;
@@ -523,7 +523,7 @@ namespace QuaviLor.Dashboard
 				cci.Width = 156;
 				cci.ComponentTitle = pcPrefs.igGroup.ifFeature[j].strTitle;
 				cci.CreateComponentMenu();
-				cci.ComponentFont = new Font("Verdana", (float)7.5, FontStyle.Bold);
+				cci.ComponentFont = new Font("Verdana", 7.5F, FontStyle.Bold);
 				cci.ComponentTextColor = thisTheme.V2FontColor;
 				cci.BrowserLocation = pcPrefs.pnPrefs.BrowserLocation;
 				cci.ScreenSide = pcPrefs.pnPrefs.strSide;
@@ -1877,10 +1877,10 @@ namespace QuaviLor.Dashboard
 				case 2:
 					SuspendOrHibernateForm sohf = new SuspendOrHibernateForm();
 					sohf.ShowDialog(this);
-					// A result of 0 is treated as suspend, and SuspendResult.Hibernate as
+					// SuspendResult.Suspend is treated as suspend, and SuspendResult.Hibernate as
 					// hibernate. Each is checked against the power policy before SetSuspendState
 					// is called.
-					if ((int)sohf.Result == 0)
+					if (sohf.Result == SuspendResult.Suspend)
 					{
 						if (IsPwrSuspendAllowed()) { SetSuspendState(false, false, false); }
 						else { MessageBox.Show(currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.SuspendNotAllowed, currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.Global, MessageBoxButtons.OK, MessageBoxIcon.Information); }

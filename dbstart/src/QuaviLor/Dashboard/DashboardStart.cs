@@ -13,22 +13,22 @@ namespace QuaviLor.Dashboard
 		[STAThread] 
 		public static void Main(string[] args)
 		{ 
-			DashboardStart tmpdashboardStart = new DashboardStart();
+			DashboardStart dashboardStart = new DashboardStart();
 			try 
 			{
 				// With no arguments, args[0] throws and the catch starts the dashboard at once.
 				if(args[0]=="/delayload")
 				{
-					tmpdashboardStart.LoadDelayed();
+					dashboardStart.LoadDelayed();
 				}
 				else
 				{
-					tmpdashboardStart.LoadNow();
+					dashboardStart.LoadNow();
 				}
 			}
 			catch(Exception e) 
 			{
-				tmpdashboardStart.LoadNow();
+				dashboardStart.LoadNow();
 			}
 		}
 	}

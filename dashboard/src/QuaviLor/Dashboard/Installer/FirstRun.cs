@@ -60,7 +60,6 @@ namespace QuaviLor.Dashboard.Installer
 			string fileLocation = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 			string working = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 			string prefsLocation = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-			System.IO.Path.GetTempPath();
 
 			fileLocation += "\\Dashboard";
 			working += "\\Dashboard\\ComponentPrefs";
