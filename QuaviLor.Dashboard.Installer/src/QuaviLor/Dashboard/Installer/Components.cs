@@ -91,19 +91,17 @@ namespace QuaviLor.Dashboard.Installer
 			ShowDownloadForm();
 
 			string[] strPimsStringArray = Directory.GetFiles(Application.StartupPath + "\\DBUpdate", "*.pimsxml");
-			InstallComponent_v2 strmPims = new InstallComponent_v2();
-			string strPimsLocalFile;
+			InstallComponent_v2 pimsComponent = new InstallComponent_v2();
 			foreach(string strPimsFile in strPimsStringArray)
 			{
-				strPimsLocalFile = strPimsFile;
-				InstallComponentSerializerV2.Deserialize(ref strmPims, strPimsLocalFile);
-				strmPims.strAssemblyLocation = Application.StartupPath + "\\DBUpdate\\" + QuaviLor.Core.URI.GetRemoteFileName(strmPims.strAssemblyLocation);
+				InstallComponentSerializerV2.Deserialize(ref pimsComponent, strPimsFile);
+				pimsComponent.strAssemblyLocation = Application.StartupPath + "\\DBUpdate\\" + QuaviLor.Core.URI.GetRemoteFileName(pimsComponent.strAssemblyLocation);
 
 				try
 				{
-					for(i = 0; i < strmPims.Dependencies.Dependency.Length; i++)
+					for(i = 0; i < pimsComponent.Dependencies.Dependency.Length; i++)
 					{
-						strmPims.Dependencies.Dependency[i].strAssemblyLocation = Application.StartupPath + "\\DBUpdate\\" + QuaviLor.Core.URI.GetRemoteFileName(strmPims.Dependencies.Dependency[i].strAssemblyLocation);
+						pimsComponent.Dependencies.Dependency[i].strAssemblyLocation = Application.StartupPath + "\\DBUpdate\\" + QuaviLor.Core.URI.GetRemoteFileName(pimsComponent.Dependencies.Dependency[i].strAssemblyLocation);
 					}
 				}
 				catch (NullReferenceException)
@@ -111,9 +109,9 @@ namespace QuaviLor.Dashboard.Installer
 					//No dependencies to install.
 				}
 
-				InstallComponentSerializerV2.Serialize(ref strmPims, strPimsLocalFile);
+				InstallComponentSerializerV2.Serialize(ref pimsComponent, strPimsFile);
 				DashboardInstaller dInstaller = new DashboardInstaller();
-				dInstaller.InstallLocalComponent(strPimsLocalFile);
+				dInstaller.InstallLocalComponent(strPimsFile);
 			}
 		}
 

@@ -50,7 +50,7 @@ namespace QuaviLor.Dashboard.Installer
 		/// <returns></returns>
 		public bool InstallLocalComponent(string PIMSXMLFile)
 		{
-			bool InstallComponent = false;
+			bool bInstalled = false;
 
 			// Make a temp copy of the file
 			File.Copy(PIMSXMLFile,Path.GetTempPath() + "newcomponent.xml",true);
@@ -68,12 +68,12 @@ namespace QuaviLor.Dashboard.Installer
 						if (TempComponentReader.GetAttribute("version") == "2.0")
 						{
 							TempComponentReader.Close();
-							InstallComponent = InstallComponentVersion2(PIMSXMLFile);
+							bInstalled = InstallComponentVersion2(PIMSXMLFile);
 						}
 						else if (TempComponentReader.GetAttribute("version") == "2.1")
 						{
 							TempComponentReader.Close();
-							InstallComponent = InstallComponentVersion21(PIMSXMLFile);
+							bInstalled = InstallComponentVersion21(PIMSXMLFile);
 						}
 						else
 						{
@@ -105,7 +105,7 @@ namespace QuaviLor.Dashboard.Installer
 					// Don't do Anything
 				}
 			}
-			return InstallComponent;
+			return bInstalled;
 		}
 
 		/// <summary>
@@ -116,7 +116,7 @@ namespace QuaviLor.Dashboard.Installer
 		/// <returns></returns>
 		public bool InstallRemoteComponent(string PIMSXMLURL)
 		{
-			bool InstallComponent = false;
+			bool bInstalled = false;
 
 			// Get needed info from preferences files
 			PrefsClass preferences = new PrefsClass();
@@ -150,12 +150,12 @@ namespace QuaviLor.Dashboard.Installer
 						if (TempComponentReader.GetAttribute("version") == "2.0")
 						{
 							TempComponentReader.Close();
-							InstallComponent = InstallComponentVersion2(PIMSXMLURL);
+							bInstalled = InstallComponentVersion2(PIMSXMLURL);
 						}
 						else if (TempComponentReader.GetAttribute("version") == "2.1")
 						{
 							TempComponentReader.Close();
-							InstallComponent = InstallComponentVersion21(PIMSXMLURL);
+							bInstalled = InstallComponentVersion21(PIMSXMLURL);
 						}
 						else
 						{
@@ -187,7 +187,7 @@ namespace QuaviLor.Dashboard.Installer
 				}
 			}
 
-			return InstallComponent;
+			return bInstalled;
 		}
 
 		/// <summary>
@@ -200,7 +200,7 @@ namespace QuaviLor.Dashboard.Installer
 			string strComponentName = "";
 			for (int x=0; x < strAssemblyLocation.Length;x++)
 			{
-				if (strAssemblyLocation[x] == 47)
+				if (strAssemblyLocation[x] == '/')
 				{
 					strComponentName = "";
 				}
@@ -230,7 +230,6 @@ namespace QuaviLor.Dashboard.Installer
 			// Load the componet's config file.
 			InstallComponent_v2 component = new InstallComponent_v2();
 
-			WebClient DownloadThings = new WebClient();
 			try
 			{
 				InstallComponentSerializerV2.Deserialize(ref component,Path.GetTempPath() + "newcomponent.xml");
@@ -295,15 +294,15 @@ namespace QuaviLor.Dashboard.Installer
 			#endregion
 
 			#region create strFile for Feature.xml
-			Feature strTempFeatureFile = new Feature();
-			strTempFeatureFile.ctType.strContentType = "Assembly";
-			strTempFeatureFile.strAssemblyLocation = Application.StartupPath + @"\Downloaded Components\" + Path.GetFileName(component.strAssemblyLocation);
-			strTempFeatureFile.strClassName = component.strClassName;
-			strTempFeatureFile.strDescription = component.strDescription;
-			strTempFeatureFile.strName = component.strComponentName;
-			strTempFeatureFile.strPIMSXMLLocation = "";
-			strTempFeatureFile.strPublisher = component.strPublisher;
-			strTempFeatureFile.strHomepage = component.strSupportURL;
+			Feature featureFile = new Feature();
+			featureFile.ctType.strContentType = "Assembly";
+			featureFile.strAssemblyLocation = Application.StartupPath + @"\Downloaded Components\" + Path.GetFileName(component.strAssemblyLocation);
+			featureFile.strClassName = component.strClassName;
+			featureFile.strDescription = component.strDescription;
+			featureFile.strName = component.strComponentName;
+			featureFile.strPIMSXMLLocation = "";
+			featureFile.strPublisher = component.strPublisher;
+			featureFile.strHomepage = component.strSupportURL;
 			#endregion
 
 			#region prep http downloads for dependicies
@@ -392,7 +391,7 @@ namespace QuaviLor.Dashboard.Installer
 				// Save the widget's preferences linking information in the Feature.xml file
 				string strWidgetFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 				strWidgetFile = strWidgetFile + @"\Dashboard\ComponentPrefs\" + Path.GetFileName(component.strComponentName) + ".xml";
-				strTempFeatureFile.strPrefsLocation = strWidgetFile;
+				featureFile.strPrefsLocation = strWidgetFile;
 
 				StreamWriter WidgetFileOut = new StreamWriter(strWidgetFile);
 				WidgetFileOut.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\" ?>");
@@ -442,7 +441,7 @@ namespace QuaviLor.Dashboard.Installer
 			}
 
 			// Now Write out the Feature.xml file.
-			FeatureSerializer.Serialize(ref strTempFeatureFile,Application.StartupPath + @"\Features\" + Path.GetFileName(component.strComponentName) + ".xml");
+			FeatureSerializer.Serialize(ref featureFile,Application.StartupPath + @"\Features\" + Path.GetFileName(component.strComponentName) + ".xml");
 
 			// Save settings to Dashboard Preferences file
 			PrefsClass dbPrefs = new PrefsClass();
@@ -462,7 +461,6 @@ namespace QuaviLor.Dashboard.Installer
 			// Load the componet's config file.
 			InstallComponent_v21 component = new InstallComponent_v21();
 
-			WebClient DownloadThings = new WebClient();
 			try
 			{
 				InstallComponentSerializerV21.Deserialize(ref component,Path.GetTempPath() + "newcomponent.xml");
@@ -567,15 +565,15 @@ namespace QuaviLor.Dashboard.Installer
 			#endregion
 
 			#region create strFile for Feature.xml
-			Feature strTempFeatureFile = new Feature();
-			strTempFeatureFile.ctType.strContentType = "Assembly";
-			strTempFeatureFile.strAssemblyLocation = Application.StartupPath + @"\Downloaded Components\" + Path.GetFileName(component.strAssemblyLocation);
-			strTempFeatureFile.strClassName = component.strClassName;
-			strTempFeatureFile.strDescription = component.strDescription;
-			strTempFeatureFile.strName = component.strComponentName;
-			strTempFeatureFile.strPIMSXMLLocation = "";
-			strTempFeatureFile.strPublisher = component.strPublisher;
-			strTempFeatureFile.strHomepage = component.strSupportURL;
+			Feature featureFile = new Feature();
+			featureFile.ctType.strContentType = "Assembly";
+			featureFile.strAssemblyLocation = Application.StartupPath + @"\Downloaded Components\" + Path.GetFileName(component.strAssemblyLocation);
+			featureFile.strClassName = component.strClassName;
+			featureFile.strDescription = component.strDescription;
+			featureFile.strName = component.strComponentName;
+			featureFile.strPIMSXMLLocation = "";
+			featureFile.strPublisher = component.strPublisher;
+			featureFile.strHomepage = component.strSupportURL;
 			#endregion
 
 			#region prep http downloads for dependicies
@@ -664,7 +662,7 @@ namespace QuaviLor.Dashboard.Installer
 				// Save the widget's preferences linking information in the Feature.xml file
 				string strWidgetFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 				strWidgetFile = strWidgetFile + @"\Dashboard\ComponentPrefs\" + Path.GetFileName(component.strComponentName) + ".xml";
-				strTempFeatureFile.strPrefsLocation = strWidgetFile;
+				featureFile.strPrefsLocation = strWidgetFile;
 
 				StreamWriter WidgetFileOut = new StreamWriter(strWidgetFile);
 				WidgetFileOut.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\" ?>");
@@ -716,7 +714,7 @@ namespace QuaviLor.Dashboard.Installer
 
 			#region Save Settings to Dashboard Preferences file
 			// Now Write out the Feature.xml file.
-			FeatureSerializer.Serialize(ref strTempFeatureFile,Application.StartupPath + @"\Features\" + Path.GetFileName(component.strComponentName) + ".xml");
+			FeatureSerializer.Serialize(ref featureFile,Application.StartupPath + @"\Features\" + Path.GetFileName(component.strComponentName) + ".xml");
 
 			// Save settings to Dashboard Preferences file
 			PrefsClass dbPrefs = new PrefsClass();
@@ -725,8 +723,8 @@ namespace QuaviLor.Dashboard.Installer
 			{
 				MessageBox.Show(currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.MustRestartToFinishInstall,currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.Titles.Global,MessageBoxButtons.OK,MessageBoxIcon.Information);
 				SendMessage(dbPrefs.nHandle, 0x0403, 0, 0);
-				StartForm GLaDosInChair = new StartForm();
-				GLaDosInChair.ShowDialog();
+				StartForm startForm = new StartForm();
+				startForm.ShowDialog();
 				PrefsSerializer.Deserialize(ref dbPrefs);
 			}
 			dbPrefs.igGroup.AddFeature(component.nComponentSize,Application.StartupPath + @"\Features\" + Path.GetFileName(component.strComponentName) + ".xml",component.strComponentName,component.strComponentName,false,true);

@@ -66,8 +66,6 @@ namespace QuaviLor.Dashboard.NewsGenerator
 			QuaviLor.Dashboard.PrefsClass _prefs=new PrefsClass();
 			PrefsSerializer.Deserialize(ref _prefs);
 
-			int nHandle=_prefs.nHandle;
-
 			StreamReader rd;
 			if(eType==FeedType.RDF)
 			{

@@ -55,9 +55,9 @@ public class LanguageFileClass
 	[XmlAttribute("lastupdate")]
 	public DateTime LastUpdate;
 	[XmlElement("File")]
-	public FileClass2[] File;
+	public FileNameClass[] File;
 }
-public class FileClass2
+public class FileNameClass
 {
 	[XmlText]
 	public string FileName;

@@ -335,7 +335,7 @@ namespace QuaviLor.Dashboard.Installer
 
 			if (pcPrefs.nHandle != 0 ) {
 				bDashboardIsRunning = true;
-				ComponentManagerForm.SendMessage((int)pcPrefs.nHandle, 1027, 0, 4);
+				ComponentManagerForm.SendMessage(pcPrefs.nHandle, 1027, 0, 4);
 			}
 			EnumerateComponents();
 		}
@@ -368,9 +368,9 @@ namespace QuaviLor.Dashboard.Installer
 
 		private void button1_Click(object sender, System.EventArgs e)
 		{
-			int ArrayCount;
+			int nIndex;
 			try {
-				ArrayCount = listView1.SelectedItems[0].Index;
+				nIndex = listView1.SelectedItems[0].Index;
 			} catch (NullReferenceException) {
 				MessageBox.Show(currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.ComponentManagerNothingSelected);
 				return;
@@ -378,7 +378,7 @@ namespace QuaviLor.Dashboard.Installer
 				MessageBox.Show(currentLanguage.CurrentLanguage.ProgramItems.Program.MessageBoxes.ComponentManagerNothingSelected);
 				return;
 			}
-			pcPrefs.igGroup.RemoveFeature(ArrayCount);
+			pcPrefs.igGroup.RemoveFeature(nIndex);
 			PrefsSerializer.Serialize(ref pcPrefs);
 			EnumerateComponents();
 		}
@@ -519,19 +519,17 @@ namespace QuaviLor.Dashboard.Installer
 			String[] strLocations = new String[alDownloadComponents.Count + alDownloadImages.Count + 1];
 			String[] strFiles = new String[alDownloadComponents.Count + alDownloadImages.Count + 1];
 			int ixCounter = 0;
-			int ixImageCounter = 0;
-			foreach (object componentArray in alDownloadComponents) {
-				strLocations[ixCounter] = componentArray.ToString();
+			foreach (object componentLocation in alDownloadComponents) {
+				strLocations[ixCounter] = componentLocation.ToString();
 				strFiles[ixCounter] = Application.StartupPath 
-					+ "\\Downloaded Components\\" + URI.GetRemoteFileName(componentArray.ToString());
+					+ "\\Downloaded Components\\" + URI.GetRemoteFileName(componentLocation.ToString());
 				ixCounter ++;
 			}
-			foreach (object imageArray in alDownloadImages) {
-				strLocations[ixCounter] = imageArray.ToString();
+			foreach (object imageLocation in alDownloadImages) {
+				strLocations[ixCounter] = imageLocation.ToString();
 				strFiles[ixCounter] = Application.StartupPath
-					+ "\\Images\\" + URI.GetRemoteFileName(imageArray.ToString());
+					+ "\\Images\\" + URI.GetRemoteFileName(imageLocation.ToString());
 				ixCounter ++;
-				ixImageCounter ++;
 			}
 
 			strLocations[strLocations.Length - 1] = contents.strAssemblyLocation;
