@@ -17,16 +17,16 @@ namespace QuaviLor.Dashboard.QuickLaunch
         public static void Serialize(ref QuickLaunchPrefs pcPrefs)
         {
 			// sadly we have to have this here as we cant fucntion without teh Prefs being populated;
-			string strDllPath = System.Environment.GetFolderPath( System.Environment.SpecialFolder.ApplicationData );
+			string strPrefsPath = System.Environment.GetFolderPath( System.Environment.SpecialFolder.ApplicationData );
 			// Must match the path InitializeControl checks and seeds.
-			strDllPath += @"\Dashboard\ComponentPrefs\QuicklaunchPrefs.xml";
+			strPrefsPath += @"\Dashboard\ComponentPrefs\QuicklaunchPrefs.xml";
 
             // Construct an instance of the XmlSerializer with the type
             // of object that is being serialized.
             XmlSerializer mySerializer = new XmlSerializer(typeof(QuickLaunchPrefs));
 
             // To write the file, create a StreamWriter.
-            StreamWriter myFileStream = new StreamWriter(strDllPath);
+            StreamWriter myFileStream = new StreamWriter(strPrefsPath);
 
             // Call the Serialize method and pass over the file stream and the object to
             // be serialized.
@@ -41,9 +41,9 @@ namespace QuaviLor.Dashboard.QuickLaunch
         public static void Deserialize(ref QuickLaunchPrefs pcPrefs)
         {
 			// sadly we have to have this here as we cant fucntion without teh Prefs being populated;
-			string strDllPath = System.Environment.GetFolderPath( System.Environment.SpecialFolder.ApplicationData );
+			string strPrefsPath = System.Environment.GetFolderPath( System.Environment.SpecialFolder.ApplicationData );
 			// Same fixed path as Serialize.
-			strDllPath += @"\Dashboard\ComponentPrefs\QuicklaunchPrefs.xml";
+			strPrefsPath += @"\Dashboard\ComponentPrefs\QuicklaunchPrefs.xml";
 
             // Read the file into a stream, then deserialize it back into an object and 
             // set the reference to the passed in object.
@@ -54,7 +54,7 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
             // To read the file, create a StreamReader, closed by using even when Deserialize
             // throws, and call the Deserialize method and cast to the object type.
-            using (StreamReader myFileStream = new StreamReader(strDllPath))
+            using (StreamReader myFileStream = new StreamReader(strPrefsPath))
                 pcPrefs = ((QuickLaunchPrefs)(mySerializer.Deserialize(myFileStream)));
         }
 	}

@@ -381,20 +381,20 @@ namespace QuaviLor.Dashboard.QuickLaunch
 			else
 				nLines = numShortcuts / 5 + 1;
 
-			int strCount = 0;
+			int nIcon = 0;
 			for(int i = 0;i < nLines;i++)
 			{
-				if( strCount >= numShortcuts )
+				if( nIcon >= numShortcuts )
 					break;
 				for(int j = 0;j < 5;j++)
 				{
-					if( strCount >= numShortcuts )
+					if( nIcon >= numShortcuts )
 						break;
 					// Each cell is 26 pixels wide from x 8 and 20 pixels high below the 19-pixel
 					// header, so the 7th icon (row 1, column 1) lands at (34, 39).
-					launchImage[strCount].Left = 8 + 26 * j;
-					launchImage[strCount].Top  = 19 + 20 * i;
-					strCount ++;
+					launchImage[nIcon].Left = 8 + 26 * j;
+					launchImage[nIcon].Top  = 19 + 20 * i;
+					nIcon ++;
 				}
 			}
 
@@ -614,7 +614,7 @@ namespace QuaviLor.Dashboard.QuickLaunch
 		private void Shortcut_Delete(object sender, EventArgs e)
 		{
 			STMenuItem	smiClicked = (STMenuItem)sender;
-			int		intTag = Convert.ToInt32(smiClicked.Tag);
+			int		intTag = smiClicked.Tag;
 
 			pcPrefs.RemoveShortcut(intTag);
 			QuickLaunchPrefsSerializer.Serialize(ref pcPrefs);
@@ -624,7 +624,7 @@ namespace QuaviLor.Dashboard.QuickLaunch
 		private void Shortcut_Edit(object sender, EventArgs e)
 		{
 			STMenuItem	smiClicked= (STMenuItem)sender;
-			int intTag = Convert.ToInt32(smiClicked.Tag);
+			int intTag = smiClicked.Tag;
 
 			// Only single-command shortcuts can be edited; batches get a message instead.
 			if( pcPrefs.Shortcut[intTag].Command.Length <= 1 )
@@ -655,7 +655,7 @@ namespace QuaviLor.Dashboard.QuickLaunch
 		private void Shortcut_IconChange(object sender, EventArgs e)
 		{
 			STMenuItem	smiClicked= (STMenuItem)sender;
-			int	intTag = Convert.ToInt32(smiClicked.Tag);
+			int	intTag = smiClicked.Tag;
 
 			ChangeIconForm	frmIconEdit = new ChangeIconForm();
 

@@ -233,7 +233,7 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
             for (int i = 0; i < arrayCommandList.Count; i++)
             {
-                Command[i] = (string)arrayCommandList[i].ToString();
+                Command[i] = arrayCommandList[i].ToString();
             }
         }
     }
@@ -267,7 +267,7 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
             for (int i = 0; i < arrayExceptions.Count; i++)
             {
-                Exclusion[i] = (string)arrayExceptions[i].ToString();
+                Exclusion[i] = arrayExceptions[i].ToString();
             }
         }
         /// <summary>
@@ -291,7 +291,7 @@ namespace QuaviLor.Dashboard.QuickLaunch
 
             for (int i = 0; i < arrayExceptions.Count; i++)
             {
-                Exclusion[i] = (string)arrayExceptions[i].ToString();
+                Exclusion[i] = arrayExceptions[i].ToString();
             }
         }
         /// <summary>

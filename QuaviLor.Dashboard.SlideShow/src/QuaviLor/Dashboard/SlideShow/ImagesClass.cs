@@ -80,10 +80,10 @@ namespace QuaviLor.Dashboard.SlideShow
 
 		}
 
-		public void ClearImages(int nNewIndex)
+		public void ClearImages(int nNewSize)
 		{
 			// The new slots are all null until filled.
-			ImageURI = new string[nNewIndex];
+			ImageURI = new string[nNewSize];
 		}
 
 		public void ClearImages()

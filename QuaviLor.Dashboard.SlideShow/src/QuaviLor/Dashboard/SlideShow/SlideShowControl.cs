@@ -411,11 +411,9 @@ namespace QuaviLor.Dashboard.SlideShow {
 					catch (ArgumentException){}
 				}
 				else {
-					string test1 = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-					string test2 = @"\Dashboard\ComponentPrefs\SlideShow\";
-					string test3 = URI.GetRemoteFileName(this.pcPrefs.Images.ImageURI[nCurrentImage]);
 					// Work with the cached file 
-					string sFile = test1 + test2 + test3;
+					string sFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)
+						+ @"\Dashboard\ComponentPrefs\SlideShow\" + URI.GetRemoteFileName(this.pcPrefs.Images.ImageURI[nCurrentImage]);
 					// A missing or unreadable cache file leaves bmpCurrent null. The picture box
 					// goes blank, but the index still advances.
 					try {

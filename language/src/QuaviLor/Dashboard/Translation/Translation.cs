@@ -6,14 +6,12 @@ using System.Windows.Forms;
 
 namespace QuaviLor.Dashboard.Translation
 {
-    //Xml root element
     public class ProgramScreensClass
     {
 
         /// <summary>
-        /// No XmlRoot attribute is set, so the serializer expects the document's root element to be
-        /// named ProgramScreensClass. Each element name below must match the language file exactly,
-        /// including case. A screen element missing from the file leaves its field null, so callers
+        /// The ProgramScreens element of the language file. Each element name below must match the
+        /// language file exactly, including case. A screen element missing from the file leaves its field null, so callers
         /// must check before reading its strings.
         /// </summary>
         [XmlElement("PrefsScreen")]

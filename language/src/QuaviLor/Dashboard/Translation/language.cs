@@ -14,8 +14,8 @@ namespace QuaviLor.Dashboard.Translation
 	public class Language
 	{
 		/// <summary>
-		/// The XML element is Language while the field is ProgramItems; renaming the field is
-		/// harmless, but changing the element name breaks every existing language file.
+		/// The XML element is Language while the field is ProgramItems; changing the element name
+		/// breaks every existing language file.
 		/// </summary>
 		[XmlElement("Language")]
 		public LanguageCollection ProgramItems;
@@ -48,19 +48,19 @@ namespace QuaviLor.Dashboard.Translation
 			// The path is built from the program folder, not the working directory, so launching
 			// from a shortcut with another start folder still finds the files. strLang is used as
 			// given, so "French" maps to "Language Files\French.xml".
-			string outFileName = Application.StartupPath + "\\Language Files\\" + strLang + ".xml";
+			string inFileName = Application.StartupPath + "\\Language Files\\" + strLang + ".xml";
 			// Only a missing file triggers the English fallback; a file that exists but is
 			// malformed still goes to Deserialize and throws.
-			if (!File.Exists(outFileName))
-				outFileName = Application.StartupPath + "\\Language Files\\English.xml";
+			if (!File.Exists(inFileName))
+				inFileName = Application.StartupPath + "\\Language Files\\English.xml";
 
 			// Building an XmlSerializer for a type generates a serialization assembly at run time,
 			// so this costs noticeably more on the first call than on later ones.
 			XmlSerializer x = new XmlSerializer(typeof(Language));
 			// Elements absent from the file leave their fields null rather than failing, so every
 			// string read from the result may be null when a translation is incomplete.
-			using (StreamReader outFile = new StreamReader(outFileName))
-				theLang = (Language)x.Deserialize(outFile);
+			using (StreamReader inFile = new StreamReader(inFileName))
+				theLang = (Language)x.Deserialize(inFile);
 		}
 	}
 
