@@ -1877,9 +1877,8 @@ namespace QuaviLor.Dashboard
 				case 2:
 					SuspendOrHibernateForm sohf = new SuspendOrHibernateForm();
 					sohf.ShowDialog(this);
-					// SuspendResult.Suspend is treated as suspend, and SuspendResult.Hibernate as
-					// hibernate. Each is checked against the power policy before SetSuspendState
-					// is called.
+					// Suspend and hibernate are each checked against the power policy before
+					// SetSuspendState is called.
 					if (sohf.Result == SuspendResult.Suspend)
 					{
 						if (IsPwrSuspendAllowed()) { SetSuspendState(false, false, false); }

@@ -66,7 +66,6 @@ namespace QuaviLor.Dashboard
 		/// </summary>
 		public static void Serialize(ref Feature thisFeature, string strFeatureFile)  
 		{
-
             XmlSerializer serializerXml = new XmlSerializer(typeof(Feature));
             StreamWriter stmWriter = new StreamWriter(strFeatureFile);
 			serializerXml.Serialize(stmWriter, thisFeature);
@@ -83,7 +82,6 @@ namespace QuaviLor.Dashboard
         /// </summary>
         public static void Deserialize(ref Feature thisFeature, string strFeatureFile)
 		{
-
             StreamReader reader = new StreamReader(strFeatureFile);
             // The temp copy is named after the source file name, so two feature files with the
             // same name share one temp file.

@@ -293,7 +293,7 @@ namespace QuaviLor.Dashboard.Installer
 			}
 			#endregion
 
-			#region create strFile for Feature.xml
+			#region create featureFile for Feature.xml
 			Feature featureFile = new Feature();
 			featureFile.ctType.strContentType = "Assembly";
 			featureFile.strAssemblyLocation = Application.StartupPath + @"\Downloaded Components\" + Path.GetFileName(component.strAssemblyLocation);
@@ -564,7 +564,7 @@ namespace QuaviLor.Dashboard.Installer
 			}
 			#endregion
 
-			#region create strFile for Feature.xml
+			#region create featureFile for Feature.xml
 			Feature featureFile = new Feature();
 			featureFile.ctType.strContentType = "Assembly";
 			featureFile.strAssemblyLocation = Application.StartupPath + @"\Downloaded Components\" + Path.GetFileName(component.strAssemblyLocation);

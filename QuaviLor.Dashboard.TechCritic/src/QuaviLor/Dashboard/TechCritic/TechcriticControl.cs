@@ -178,8 +178,8 @@ namespace QuaviLor.Dashboard.TechCritic
 				{ this.Invoke(new SetNewsTextDelegate(SetNewsText), new object[]{"", "", i}); continue; }
 				// Invoke runs SetNewsText on the UI thread and waits for it, since this may run on
 				// a worker thread.
-				this.Invoke(new SetNewsTextDelegate(SetNewsText), new Object[]{thisRSS.Items[i].Title,
-										 thisRSS.Items[i].URL, i});
+				this.Invoke(new SetNewsTextDelegate(SetNewsText),
+					new Object[]{thisRSS.Items[i].Title, thisRSS.Items[i].URL, i});
 			}
 		}
 
